@@ -83,6 +83,41 @@ public class SpawnControlProgress : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Until the game starts, a touch on ButtonTilt or ButtonTouchPad picks the controls; then the
+	/// timeline runs again once the boss is dead, tunnels come in during a tunnel phase and the
+	/// sign post is checked every frame.
+	/// </summary>
+	public virtual void  Update ()
+	{
+		foreach (Touch touch in Input.touches)
+		{
+			if (!startgame && ButtonTilt.HitTest(touch.position))
+			StartGame(1);
+			if (!startgame && ButtonTouchPad.HitTest(touch.position))
+			StartGame(2);
+		}
+		if (SpawnControlProgress.BossIsDead)
+		ReRun();
+		if (! tunelles)
+		MoveTunnel();
+		StartCoroutine(MoveSignPost());
+	}
+	
+	/// <summary>
+	/// Mode 1 steers by tilt, 2 by the on-screen stick.
+	/// </summary>
+	public virtual void  StartGame (int mode)
+	{
+		BikeAndroid.InputModeSel = mode;
+		PlayerAttackColliderAndroid.InputModeSelA = mode;
+		(Player.GetComponent(typeof(BikeAndroid)) as BikeAndroid).enabled = true;
+		(Player.GetComponent(typeof(PlayerAttackColliderAndroid)) as PlayerAttackColliderAndroid).enabled = true;
+		TutCam.SetActive(false);
+		startgame = true;
+		ReRun();
+	}
+	
 	public virtual void  MoveTram ()
 	{
 		bool tru = true;

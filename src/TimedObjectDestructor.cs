@@ -6,7 +6,7 @@ public float timeOut = 1.0f;
 /// <summary>
 /// After timeOut seconds, hides the object and parks it at z -500.
 /// </summary>
-void Activate () {
+public void Activate () {
 	Invoke ("CountDown", timeOut);
 }
 void CountDown() {
