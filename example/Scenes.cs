@@ -163,6 +163,7 @@ public static class Scenes
 		var g = Obj ("Boss", 0, 1, 0, root, "Enemy");
 		Body (g, 3, 2, 3, false, 5);
 		var ai = Add<EnemyAI_Boss> (g);
+		ai.StartingHealth = 300;
 		ai.BossPos = root;
 		ai.sparks = ai.sparks2 = sparks.transform;
 		ai.bullet = bullet;

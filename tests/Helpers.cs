@@ -19,6 +19,8 @@ public static class H
 		BikeAndroid.InputModeSel = 0;
 		PlayerAttackColliderAndroid.InputModeSelA = 0;
 		BikeAndroid.PControllable = true;
+		BikeAndroid.Controllable = true;
+		BikeAndroid.ShieldOn = false;
 		SpawnControlProgress.BossIsDead = false;
 		Application.loadedLevelName = "";
 	}
@@ -65,6 +67,12 @@ public static class H
 	public static GameObject Spawn (string path, Vector3 at)
 	{
 		return (GameObject)Object.Instantiate (Resources.Load (path), at, Quaternion.identity);
+	}
+
+	/// <summary>The bike's score, which only the pause and game-over panels show.</summary>
+	public static int Score (BikeAndroid bike)
+	{
+		return (int)typeof (BikeAndroid).GetField ("Scorenum", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue (bike);
 	}
 
 	public static float Alpha (GameObject g) { return g.GetComponent<SpriteRenderer> ().color.a; }
