@@ -6,7 +6,8 @@ using UnityEngine;
 public static class Scenes
 {
 	public const string Intro = "Intro", Menu = "BikePunk Android Menu", Courier = "CourierIntro", Game = "BikePunk Android Game";
-	static GameObject sparks, bullet, stunBullet, playerBullet, boss;
+	/// <summary>The prefabs that scripts get assigned rather than load.</summary>
+	public static GameObject sparks, bullet, stunBullet, playerBullet, boss;
 
 	/// <summary>Registers the scene builders and the prefabs that Resources.Load asks for.</summary>
 	public static void Register ()

@@ -34,13 +34,14 @@ namespace UnityEngine
 		/// <summary>An object kept out of the scene, for Instantiate and Resources.Load.</summary>
 		public static GameObject Prefab (string name) { return new GameObject (name, false) { prefab = true }; }
 
-		/// <summary>Destroys every scene object (prefabs stay) and clears timers, for a fresh start.</summary>
+		/// <summary>Destroys every scene object (prefabs stay), clears timers and sets the clock to 0.</summary>
 		public static void Reset ()
 		{
 			foreach (var g in objects.Where (g => g.IsLive).ToList ()) { g.destroyed = true; objects.Remove (g); }
 			coroutines.Clear (); invokes.Clear (); toDestroy.Clear (); Errors.Clear ();
 			pendingLevel = null;
 			fixedAccumulator = 0;
+			Time.now = 0;
 			Time.timeScale = 1;
 		}
 

@@ -79,14 +79,6 @@ public class GameTests
 	}
 }
 
-static class Children
-{
-	public static T GetComponentInChildrenOf<T> (this GameObject g) where T : class
-	{
-		return Engine.Live ().Where (o => o.transform.root == g.transform).Select (o => o.GetComponent<T> ()).First (c => c != null);
-	}
-}
-
 public class BikeTests
 {
 	[Fact]
@@ -339,6 +331,7 @@ public class BikeTests
 	public void PlayerAttackSphereCastsAlongHorizontalAndDamagesTheFirstEnemy ()
 	{
 		H.Load (Scenes.Game);
+		H.Run (1);
 		var attacker = Scenes.Obj ("Attacker", -6, 0.8f, 30);
 		var blade = attacker.AddComponent<Collider> ();
 		var attack = attacker.AddComponent<PlayerAttack> ();

@@ -54,10 +54,11 @@ public static class H
 	public static GameObject Find (string name) { return Engine.Live ().First (g => g.name == name); }
 	public static T Get<T> (string name) where T : Component { return Find (name).GetComponent<T> (); }
 
-	/// <summary>The game scene with the controls picked by a tap (1 tilt, 2 stick).</summary>
+	/// <summary>The game scene with the controls picked by a tap a second in (1 tilt, 2 stick).</summary>
 	public static BikeAndroid Game (int mode = 1)
 	{
 		Load (Scenes.Game);
+		Run (1);
 		if (mode == 1) Tap (300, 300); else Tap (600, 300);
 		Step ();
 		return Get<BikeAndroid> ("_Bike");
@@ -76,4 +77,9 @@ public static class H
 	}
 
 	public static float Alpha (GameObject g) { return g.GetComponent<SpriteRenderer> ().color.a; }
+
+	public static T GetComponentInChildrenOf<T> (this GameObject g) where T : class
+	{
+		return Engine.Live ().Where (o => o.transform.root == g.transform).Select (o => o.GetComponent<T> ()).First (c => c != null);
+	}
 }
