@@ -17,12 +17,13 @@ namespace UnityEngine
 		public void AddForce (Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
 		public void AddForce (float x, float y, float z) { AddForce (new Vector3 (x, y, z)); }
 		public void AddForceAtPosition (Vector3 force, Vector3 position) { AddForce (force); }
+		/// <summary>Falls off linearly from the blast to the nearest point of the body; the upwards
+		/// modifier lowers the centre only for the force's direction.</summary>
 		public void AddExplosionForce (float force, Vector3 position, float radius, float upwardsModifier)
 		{
-			Vector3 from = position - Vector3.up * upwardsModifier;
-			Vector3 d = transform.position - from;
-			float falloff = radius > 0 ? Mathf.Clamp01 (1 - d.magnitude / radius) : 1;
-			AddForce (d.normalized * force * falloff);
+			Vector3 nearest = collider != null ? collider.bounds.ClosestPoint (position) : transform.position;
+			float falloff = radius > 0 ? Mathf.Clamp01 (1 - (nearest - position).magnitude / radius) : 1;
+			AddForce ((transform.position - (position - Vector3.up * upwardsModifier)).normalized * force * falloff);
 		}
 	}
 

@@ -193,6 +193,11 @@ namespace UnityEngine
 		public Vector3 extents { get { return size * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
+		/// <summary>The point of the box nearest to point.</summary>
+		public Vector3 ClosestPoint (Vector3 point)
+		{
+			return new Vector3 (Mathf.Clamp (point.x, min.x, max.x), Mathf.Clamp (point.y, min.y, max.y), Mathf.Clamp (point.z, min.z, max.z));
+		}
 	}
 
 	public static class Mathf

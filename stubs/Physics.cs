@@ -89,12 +89,7 @@ namespace UnityEngine
 		}
 		public static Collider[] OverlapSphere (Vector3 position, float radius)
 		{
-			return Colliders ().Where (c => {
-				Bounds b = c.bounds;
-				Vector3 p = new Vector3 (Mathf.Clamp (position.x, b.min.x, b.max.x), Mathf.Clamp (position.y, b.min.y, b.max.y),
-					Mathf.Clamp (position.z, b.min.z, b.max.z));
-				return (p - position).magnitude <= radius;
-			}).ToArray ();
+			return Colliders ().Where (c => (c.bounds.ClosestPoint (position) - position).magnitude <= radius).ToArray ();
 		}
 
 		static bool Overlap (Bounds a, Bounds b)

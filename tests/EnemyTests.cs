@@ -167,10 +167,13 @@ public class EnemyTests
 		Assert.Equal (-500f, g.transform.position.z);
 		Assert.False (bomb.onetime || bomb.dead);
 
-		g.transform.position = bike.transform.position;
+		g.transform.position = bike.transform.position + new Vector3 (1, 0, -1);
 		g.SetActive (true);
+		bike.rigidbody.velocity = Vector3.zero;
 		bomb.ExplosionDamage ();
 		Assert.Equal (480f, bike.playerHealth);
+		Vector3 push = bike.rigidbody.velocity;
+		Assert.True (push.x < 0 && push.z > 0 && push.y > 0);
 		Assert.True (bomb.playerhit);
 		Assert.True (Camera.main.GetComponent<CamShake> ().enabled);
 		H.Step ();
