@@ -63,9 +63,10 @@ namespace UnityEngine
 	public class Renderer : Behaviour
 	{
 		Material _material;
-		bool visible = true;
+		bool visible;
 		public Material material { get { return _material ?? (_material = new Material ()); } set { _material = value; } }
-		/// <summary>Set by the host; turning false sends OnBecameInvisible.</summary>
+		/// <summary>Set by the engine each frame (false until first seen); a change sends
+		/// OnBecameVisible or OnBecameInvisible.</summary>
 		public bool isVisible {
 			get { return visible; }
 			set {

@@ -1,6 +1,7 @@
 // Stand-in for the engine's player loop, scene loading, time, input, screen and preferences: a
-// plain replacement that runs the scripts headless. Engine holds the few calls a host needs:
-// register scenes and prefabs, load a scene, run a frame.
+// plain replacement that runs the scripts headless. In place of culling, after LateUpdate each
+// frame it sets which renderers a camera sees: those in front of an enabled camera. Engine holds
+// the few calls a host needs: register scenes and prefabs, load a scene, run a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -91,6 +92,7 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll (c => c.done || c.owner.IsGone);
 			foreach (var b in Behaviours ().ToList ()) if (b.started && Runs (b)) Call (b, "LateUpdate");
+			Cull ();
 			foreach (var b in Behaviours ().ToList ())
 				if (b.started && Runs (b) && b.GetComponent<Camera> () != null) Call (b, "OnPreCull");
 			foreach (var b in Behaviours ().ToList ()) if (b.started && Runs (b)) Call (b, "OnGUI");
@@ -108,6 +110,16 @@ namespace UnityEngine
 		public static IEnumerable<GameObject> Live () { return objects.Where (g => g.IsLive); }
 		static IEnumerable<MonoBehaviour> Behaviours () { return Live ().SelectMany (g => g.components.OfType<MonoBehaviour> ()); }
 		static bool Runs (MonoBehaviour b) { return !b.IsGone && b.enabled && b.gameObject.activeInHierarchy; }
+
+		/// <summary>A renderer on an active object is visible while it lies in front of an enabled
+		/// camera on an active object.</summary>
+		static void Cull ()
+		{
+			var active = Live ().Where (g => g.activeInHierarchy).ToList ();
+			var cameras = active.SelectMany (g => g.components.OfType<Camera> ()).Where (c => c.enabled).ToList ();
+			foreach (var r in active.SelectMany (g => g.components.OfType<Renderer> ()).ToList ())
+				r.isVisible = cameras.Any (c => Vector3.Dot (r.transform.position - c.transform.position, c.transform.forward) > 0);
+		}
 
 		static void AwakeAndEnable (MonoBehaviour b)
 		{

@@ -79,9 +79,12 @@ public class WorldTests
 		H.Step ();
 		Assert.False (health.activeSelf);
 
-		health = H.Spawn ("Prefab/HealthPickup", new Vector3 (-2, 0.8f, 40));
-		health.renderer.isVisible = false;
+		health = H.Spawn ("Prefab/HealthPickup", new Vector3 (-10, 0.8f, 2));
+		H.Step ();
+		Assert.True (health.activeSelf);
+		H.Run (2);
 		Assert.False (health.activeSelf);
+		Assert.Equal (-500f, health.transform.position.z);
 
 		shield = H.Spawn ("Prefab/ShieldPickup", new Vector3 (-10, 5, 40));
 		H.Run (7.9f);
@@ -258,7 +261,8 @@ public class WorldTests
 		hide.AddComponent<Deactivate> ().time = 0.5f;
 		var timed = Scenes.Obj ("Timed");
 		timed.AddComponent<Destroy_Prefabs> ();
-		var unseen = Scenes.Obj ("Unseen");
+		Scenes.Obj ("Camera").AddComponent<Camera> ();
+		var unseen = Scenes.Obj ("Unseen", 0, 0, 1);
 		unseen.AddComponent<Renderer> ();
 		unseen.AddComponent<Destroy_Prefabs1> ();
 		var kept = Scenes.Obj ("Kept");
@@ -283,7 +287,8 @@ public class WorldTests
 		Assert.Equal ("Score:1", GUI.lastLabel);
 		Assert.Equal ("Enemy", e.transform.parent.name);
 		Assert.Equal ("Player", p.transform.parent.name);
-		unseen.renderer.isVisible = false;
+		Assert.True (unseen);
+		unseen.transform.position = new Vector3 (0, 0, -1);
 		H.Run (0.6f);
 		Assert.Equal ("30.00", fps.guiText.text);
 		Assert.False (hide.activeSelf);
