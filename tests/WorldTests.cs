@@ -33,6 +33,7 @@ public class WorldTests
 		var cars = new GameObject ("Cars").AddComponent<SpawnControlCars> ();
 		cars.SpawnPoints = Point (70);
 		cars.numberOfProjectilesToCreate = 1;
+		cars.Min = cars.Max = 100;
 		H.Step ();
 		Assert.Equal (2, Copies ("HealthPickup(Clone)"));
 		Assert.Equal (3, Copies ("Enemy_Melee Android(Clone)"));
