@@ -72,6 +72,7 @@ public class BikeAndroid : MonoBehaviour
 		Calibrate.AccelerometerLandscape ();
 		LeftStick.enabled = false;
 		ShieldOn = false;
+		PControllable = true;
 		Controllable = true;
 		Time.timeScale = 1;			
 		int InverseAlphaC = 0;
@@ -173,16 +174,16 @@ public class BikeAndroid : MonoBehaviour
 			}
 		}	
 				
-		// While ShieldOn is true, a new Shield coroutine starts on every fixed step until the
-		// first one clears the flag after 4 seconds.
-		if(ShieldOn == true) StartCoroutine(Shield());
+		// While ShieldOn is true and no shield shows, Shield starts; it clears the flag after 4
+		// seconds, so each pickup gets its own full 4 seconds.
+		if(ShieldOn == true && !ShieldOnFX.activeSelf) StartCoroutine(Shield());
 
 		// While health is 0 or less, Death starts on every fixed step. isCreated keeps the
 		// explosion and its sound to a single play.
 		if (playerHealth <= 0) StartCoroutine(Death());
-		// Stunned is likewise restarted each step until the first run resets IsStunned after 6
-		// seconds. PControllable blocks steering for that time.
-		if (IsStunned > 0)
+		// Stunned starts once per stun and resets IsStunned after 6 seconds. PControllable blocks
+		// steering for that time.
+		if (IsStunned > 0 && PControllable)
 		{
 			PControllable = false;
 			StartCoroutine(Stunned());
@@ -282,7 +283,7 @@ public class BikeAndroid : MonoBehaviour
 	{
 		if (System.Object.Equals(Controllable, true))
 		{
-			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = false;
+			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = IsStunned > 0;
 			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = true;
 			float Calibratebutton = 0.7F;
 			Color _CalibratebuttonColor = CalibrateButton.GetComponent<SpriteRenderer>().color;

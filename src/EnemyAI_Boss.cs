@@ -31,13 +31,15 @@ public class EnemyAI_Boss : MonoBehaviour {
 	public GameObject StunBuildUpFX;
 	public GameObject Smoke;
 	public GameObject[] Explosions;
+	private bool stunning;
+	private bool exploding;
 
 
 	void Awake (){
 		SpawnControlProgress.BossIsDead = false;
 		IsStunned = 0;
 		enemyHealth = StartingHealth;
-		StartCoroutine(BossStates());			
+		StartCoroutine("BossStates");			
 		StunBuildUpFX.SetActive(false);
 	}
 
@@ -117,7 +119,8 @@ public class EnemyAI_Boss : MonoBehaviour {
 				// A stun clears the attack phase, so neither attack branch runs while stunned.
 				Attack = 0;
 				transform.position = new Vector3 (transform.position.x, Mathf.Lerp(transform.position.y,1,2 * Time.deltaTime), transform.position.z);
-				StartCoroutine(Stunned());
+				if (!stunning)
+					StartCoroutine(Stunned());
 			}	
 
 				shadow.transform.position = new Vector3(transform.position.x, shadow.transform.position.y, transform.position.z);
@@ -135,22 +138,25 @@ public class EnemyAI_Boss : MonoBehaviour {
 	}
 
 	public IEnumerator Stunned(){
+		stunning = true;
+		StopCoroutine("BossStates");
 		if (transform.position.y > 1) {
 			transform.position = new Vector3 (transform.position.x, Mathf.Lerp(transform.position.y,1,2 * Time.deltaTime), transform.position.z);
 			StunFX.SetActive(true);
 		}
 		
-		// The stun lasts 8 s. After that, attacks resume by starting a new phase cycle.
+		// The stun stops the phase cycle and lasts 8 s. After that, attacks resume by starting a
+		// new phase cycle.
 		yield return new WaitForSeconds (8);
 		StunFX.SetActive(false);
 		IsStunned = 0;
-		StartCoroutine(BossStates());
+		stunning = false;
+		StartCoroutine("BossStates");
 	}
 
 	/// <summary>
 	/// Phase cycle: 2 s with no attack change, 18 s of Attack 1, 8 s of Attack 2, then Attack 0.
-	/// That is 28 s per loop. IsStunned is only checked at the top of the loop, so a stun takes
-	/// effect on the phase timers only after the current loop ends.
+	/// That is 28 s per loop. A stun stops the loop, and Stunned starts a new one when it ends.
 	/// </summary>
 	public IEnumerator BossStates(){
 		while(IsStunned == 0){
@@ -206,7 +212,7 @@ public class EnemyAI_Boss : MonoBehaviour {
 		}
 		// The build-up effect shows once more than 3.8 s (2.5 + 1.3) have passed, which is 0.7 s
 		// before the 4.5 s heavy shot becomes ready. It turns off after 1 s.
-		if(Time.time > fireRateE + 1.3f + lastShotE && IsStunned == 0){
+		if(Time.time > fireRateE + 1.3f + lastShotE && IsStunned == 0 && !StunBuildUpFX.activeSelf){
 			StunBuildUpFX.SetActive(true);
 			yield return new WaitForSeconds(1);
 			StunBuildUpFX.SetActive(false);
@@ -256,7 +262,9 @@ public class EnemyAI_Boss : MonoBehaviour {
 
 	public IEnumerator Death(){	
 
-		StartCoroutine(ExplosionStart());
+		if (!exploding)
+			StartCoroutine(ExplosionStart());
+		exploding = true;
 		yield return new WaitForSeconds(0.5f);
 		transform.position = new Vector3(transform.position.x,transform.position.y, Mathf.Lerp(transform.position.z, transform.position.z - 10, 2 * Time.deltaTime));
 		transform.rotation = new Quaternion(transform.rotation.x, Mathf.Lerp(transform.rotation.y,transform.rotation.y - 0.3f, 1 * Time.deltaTime), transform.rotation.z, transform.rotation.w);

@@ -134,9 +134,8 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			// Forward ray up to 8 units; only colliders tagged "Car" trigger avoidance.
 			if (UnityEngine.Physics.Raycast(this.transform.position, UnityEngine.Vector3.forward, out carAhead, 8) && carAhead.collider.CompareTag("Car"))
 			{
-				// Lerps toward a unit-length vector, which is a point near the world origin and
-				// not a point beside the car.
-				this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, UnityEngine.Vector3.Normalize(this.transform.position - carAhead.transform.position), 1 * UnityEngine.Time.deltaTime);
+				// Lerps toward a point one unit further from the car, away from it.
+				this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, this.transform.position + UnityEngine.Vector3.Normalize(this.transform.position - carAhead.transform.position), 1 * UnityEngine.Time.deltaTime);
 			}
 			// Ray from 0.3 right of centre, angled slightly right; a car there pushes the enemy
 			// toward -x. The left ray mirrors it.

@@ -50,14 +50,14 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 		// way the bomb moved sideways.
 		var p1 = transform.position.x;
 
-		if (transform.position.z > 3) {
+		if (transform.position.z < 3) {
 			var H = Mathf.Lerp(transform.position.z, +3, 5 * Time.deltaTime);                
 			
 			var G = transform.position ; G.z = H; transform.position = G;
 			
 		}
 		
-		if (transform.position.z < 50) {
+		if (transform.position.z > 50) {
 			var hc = Mathf.Lerp(transform.position.z, +50, 10 * Time.deltaTime);                
 			
 			var gc = transform.position ; gc.z = hc; transform.position = gc;
@@ -65,13 +65,13 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 		}
 		
 		
-		if (transform.position.x < -1) {   
+		if (transform.position.x > -1) {   
 			var h = Mathf.Lerp(transform.position.x, -1, 10 * Time.deltaTime);                
 			
 			var g = transform.position ; g.x = h; transform.position = g;
 			
 		}
-		if (transform.position.x > -11.4)
+		if (transform.position.x < -11.4)
 		{
 			var h2 = Mathf.Lerp(transform.position.x, -11.4f, 10 * Time.deltaTime);                
 			

@@ -28,7 +28,7 @@ public class PlayerAttack : MonoBehaviour
     public virtual void OnTriggerEnter ( Collider hitRR  )
     {
 		if(hitRR.tag=="Car") {
-			collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver );
+			hitRR.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver );
 		}	
 	}
 	

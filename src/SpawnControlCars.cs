@@ -33,8 +33,8 @@ public class SpawnControlCars : MonoBehaviour
 		Cars5 = new GameObject[numberOfProjectilesToCreate];
 		InstantiateCars();
 	
-		// This loop and the Spawn coroutine from OnEnable both activate cars, so two spawn timers
-		// run at once.
+		// This loop is the spawn timer until the spawner is next deactivated, which stops it; from
+		// then on OnEnable's Spawn takes over.
 		while (true)
 		{	
 		ActivateCars();
@@ -43,11 +43,11 @@ public class SpawnControlCars : MonoBehaviour
 	}
 
     /// <summary>
-    /// OnEnable runs before Start, so its first activation waits Min..Max seconds after the pools
-    /// are built.
+    /// OnEnable runs before Start, so on the first enable the pools don't exist yet and Start's
+    /// loop spawns instead; on each later enable Spawn is the one timer.
     /// </summary>
     public virtual void OnEnable (){
-      StartCoroutine( Spawn() );
+      if (Cars != null) StartCoroutine( Spawn() );
     }
 	
     public virtual IEnumerator Spawn ()

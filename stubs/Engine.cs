@@ -205,6 +205,18 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, string method)
+		{
+			var c = StartCoroutine (owner, (IEnumerator)Find (owner.GetType (), method).Invoke (owner, null));
+			c.method = method;
+			return c;
+		}
+
+		internal static void StopCoroutine (MonoBehaviour owner, string method)
+		{
+			foreach (var c in coroutines.Where (c => c.owner == owner && c.method == method)) c.done = true;
+		}
+
 		static void Advance (Coroutine c)
 		{
 			bool more;

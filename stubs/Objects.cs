@@ -219,6 +219,7 @@ namespace UnityEngine
 		internal double resumeAt;
 		internal int resumeFrame;
 		internal bool done;
+		internal string method;
 	}
 
 	public class WaitForSeconds
@@ -234,6 +235,9 @@ namespace UnityEngine
 		/// <summary>Runs to the first yield at once; nothing runs on an inactive object.</summary>
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
+		/// <summary>Starts the named method as a coroutine that StopCoroutine can stop by that name.</summary>
+		public Coroutine StartCoroutine (string method) { return Engine.StartCoroutine (this, method); }
+		public void StopCoroutine (string method) { Engine.StopCoroutine (this, method); }
 		/// <summary>Calls the method after time seconds of scaled time.</summary>
 		public void Invoke (string method, float time) { Engine.AddInvoke (this, method, time); }
 		public static void print (object message) { Console.WriteLine (message); }

@@ -149,7 +149,8 @@ public class EnemyTests
 	public void TimeBombBeepsTwelveTimesThenBlastsAndIsParked ()
 	{
 		var bike = Bike ();
-		var g = H.Spawn ("Prefab/Enemy_TimeBomb Android", new Vector3 (-6, 0.8f, 40));
+		bike.transform.position = new Vector3 (-10, 0.7f, 10);
+		var g = H.Spawn ("Prefab/Enemy_TimeBomb Android", new Vector3 (-2, 0.8f, 40));
 		var bomb = g.GetComponent<EnemyAI_TimeBomb> ();
 		H.Step ();
 		Assert.Equal (1f, bomb.LightMat.GetFloat ("_Blend"));
@@ -178,6 +179,12 @@ public class EnemyTests
 		Assert.True (Camera.main.GetComponent<CamShake> ().enabled);
 		H.Step ();
 		Assert.Equal (4, H.Score (bike));
+
+		bike.rigidbody.velocity = Vector3.zero;
+		bike.transform.position = new Vector3 (-2, 0.7f, 10);
+		g = H.Spawn ("Prefab/Enemy_TimeBomb Android", new Vector3 (-10, 0.8f, 40));
+		H.Run (6.5f);
+		Assert.Equal (460f, bike.playerHealth);
 	}
 
 	[Fact]
@@ -213,6 +220,11 @@ public class EnemyTests
 		H.Run (2.5f);
 		Assert.Equal (0, boss.IsStunned);
 		Assert.Equal (1, boss.Attack);
+		boss.Stun (1);
+		H.Run (3);
+		Assert.Equal (1, boss.IsStunned);
+		H.Run (15.5f);
+		Assert.Equal (1, boss.Attack);
 
 		boss.ApplyDamage (200);
 		H.Step ();
@@ -222,6 +234,7 @@ public class EnemyTests
 		Assert.True (SpawnControlProgress.BossIsDead);
 		H.Run (1);
 		Assert.Equal (50, H.Score (bike));
+		Assert.True (boss.Explosions.Count (e => e.activeSelf) < 3);
 		Assert.True (root);
 		H.Run (2.6f);
 		Assert.False (root);

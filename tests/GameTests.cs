@@ -161,6 +161,9 @@ public class BikeTests
 		Assert.True (bike.ShieldOnFX.activeSelf);
 		H.Run (4.1f);
 		Assert.False (BikeAndroid.ShieldOn || bike.ShieldOnFX.activeSelf);
+		BikeAndroid.ShieldOn = true;
+		H.Run (2);
+		Assert.True (BikeAndroid.ShieldOn);
 
 		bike.Stun (1);
 		H.Step ();
@@ -168,6 +171,9 @@ public class BikeTests
 		H.Run (6.1f);
 		Assert.Equal (0, bike.IsStunned);
 		Assert.False (bike.StunFX.activeSelf);
+		bike.Stun (1);
+		H.Run (3);
+		Assert.Equal (1, bike.IsStunned);
 
 		bike.Score (3);
 		Assert.Equal (3, H.Score (bike));
@@ -197,6 +203,7 @@ public class BikeTests
 		var bike = H.Game (1);
 		PlayerPrefs.SetInt ("High Score", 3);
 		bike.Score (7);
+		bike.Stun (1);
 		bike.playerHealth = 0;
 		H.Step ();
 		Assert.Equal ("ExplosionSpriteAnim", bike.explosion.state);
@@ -219,6 +226,11 @@ public class BikeTests
 		H.Tap (480, 430);
 		Assert.Equal (Scenes.Game, Application.loadedLevelName);
 		Assert.Equal (500f, H.Get<BikeAndroid> ("_Bike").playerHealth);
+		H.Run (1);
+		H.Tap (300, 300);
+		Input.acceleration = new Vector3 (0.5f, 0, 0);
+		H.Run (0.5f);
+		Assert.True (H.Get<BikeAndroid> ("_Bike").rigidbody.velocity.x > 1);
 
 		bike = H.Game (1);
 		PlayerPrefs.SetInt ("High Score", 5);
@@ -332,7 +344,8 @@ public class BikeTests
 	{
 		H.Load (Scenes.Game);
 		H.Run (1);
-		var attacker = Scenes.Obj ("Attacker", -6, 0.8f, 30);
+		var bike = H.Get<BikeAndroid> ("_Bike");
+		var attacker = Scenes.Obj ("Attacker", 0, 0.1f, 20, bike.gameObject);
 		var blade = attacker.AddComponent<Collider> ();
 		var attack = attacker.AddComponent<PlayerAttack> ();
 		attack.Rcollider = blade;
@@ -349,5 +362,12 @@ public class BikeTests
 		H.Run (0.2f);
 		Assert.Equal ("sword_attack", attack.swordR.state);
 		Assert.Equal (90f, enemy.GetComponent<EnemyAI_Melee> ().enemyHealth);
+
+		Input.SetButton ("Fire1", false);
+		H.Run (0.5f);
+		H.Spawn ("Prefab/Car 1", attacker.transform.position);
+		Input.SetButton ("Fire1", true);
+		H.Run (0.2f);
+		Assert.Equal (500f, bike.playerHealth);
 	}
 }
