@@ -20,9 +20,8 @@ public class ADSHOW : MonoBehaviour
 
 	public virtual void Update ()
 	{
-		bool view = true;
 		// The two flags make show and hide fire once per change of MenuCam's active state.
-		if (MenuCam.activeSelf == view && !onetimeShow) {
+		if (MenuCam.activeSelf && !onetimeShow) {
 			Ad = GameObject.FindWithTag ("Ad");
 			onetimeHide = false;
 			GoogleAdController.ShowBanner ();

@@ -75,15 +75,13 @@ public class BikeAndroid : MonoBehaviour
 		PControllable = true;
 		Controllable = true;
 		Time.timeScale = 1;			
-		int InverseAlphaC = 0;
 		Color HurtOverlayAlpha = HurtOverlay.renderer.material.color;
-		HurtOverlayAlpha.a = InverseAlphaC;
+		HurtOverlayAlpha.a = 0;
 		HurtOverlay.renderer.material.color = HurtOverlayAlpha;
 	}
 
 	public virtual void FixedUpdate()
 	{			
-		bool Iscontrollable = true;
 		Calibrate.AccelerometerCalibratedPitchLandscape();
 		// Keeps the bike in a z range of 4.5 to 35. Below 4.5 it is eased back, moving 8*deltaTime
 		// of the gap per step. With a 0.02 s step that is 16%, so z = 3 becomes 3.24.
@@ -98,45 +96,39 @@ public class BikeAndroid : MonoBehaviour
 		// back cannot leave it behind the easing.
 		if (transform.position.z <= 2)
 		{
-			float zzz = 4.5F;
 			Vector3 newPos = transform.position;
-			newPos.z = zzz;
+			newPos.z = 4.5F;
 			transform.position = newPos;
 		}
 		if (transform.position.z >= 35)
 		{
-			int qqq = 35;
 			Vector3 newPos = transform.position;
-			newPos.z = qqq;
+			newPos.z = 35;
 			transform.position = newPos;
 		}
 		// The road runs from x = -11.4 to -0.8. Both edges are clamped directly, with no easing.
 		if (transform.position.x >= -0.8F)
 		{
-			float www = -0.8F;
 			Vector3 newPos = transform.position;
-			newPos.x = www;
+			newPos.x = -0.8F;
 			transform.position = newPos;
 		}
 		if (transform.position.x <= -11.4F)
 		{
-			float www = -11.4F;
 			Vector3 newPos = transform.position;
-			newPos.x = www;
+			newPos.x = -11.4F;
 			transform.position = newPos;
 		}
 		// Stops the bike from sinking below the road surface.
 		if (transform.position.y <= 0.7F)
 		{
-			float eee = 0.7F;
 			Vector3 newPos = transform.position;
-			newPos.y = eee;
+			newPos.y = 0.7F;
 			transform.position = newPos;
 		}
 		// Controllable is a boxed object, so it is compared with Equals against a boxed true.
-		// PControllable is compared to a local that is always true, which means stun alone can
-		// block steering.
-		if (System.Object.Equals(Controllable, true) && PControllable == Iscontrollable)
+		// PControllable must also be true, which means stun alone can block steering.
+		if (System.Object.Equals(Controllable, true) && PControllable)
 		{						
 			// InputModeSel 1 steers by tilt and 2 by the on-screen stick. Any other value,
 			// including the default 0, gives no steering force.
@@ -247,7 +239,7 @@ public class BikeAndroid : MonoBehaviour
 		{
 			// Only the first contact point is used to place the sparks.
 			ContactPoint contact = hit.contacts [0];
-			Transform sparks2 = Instantiate(sparks, contact.point, transform.rotation) as Transform;
+			Instantiate(sparks, contact.point, transform.rotation);
 			carhit2 = true;
 			yield return new WaitForSeconds(0.02F);
 			carhit2 = false;
@@ -259,7 +251,7 @@ public class BikeAndroid : MonoBehaviour
 		if (System.Object.Equals(Controllable, true) && !carhit2)
 		{
 			ContactPoint contact = hitss.contacts [0];
-			Transform sparks2 = Instantiate(sparks, contact.point, transform.rotation) as Transform;
+			Instantiate(sparks, contact.point, transform.rotation);
 			carhit2 = true;
 			yield return new WaitForSeconds(0.02F);
 			carhit2 = false;
@@ -285,37 +277,28 @@ public class BikeAndroid : MonoBehaviour
 		{
 			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = IsStunned > 0;
 			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = true;
-			float Calibratebutton = 0.7F;
 			Color _CalibratebuttonColor = CalibrateButton.GetComponent<SpriteRenderer>().color;
-			_CalibratebuttonColor.a = Calibratebutton;
+			_CalibratebuttonColor.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColor;	
-			float RESUMEBUTTON = 0.7F;
 			Color _RESUME = ResumeButton.GetComponent<SpriteRenderer>().color;
-			_RESUME.a = RESUMEBUTTON;
+			_RESUME.a = 0.7F;
 			ResumeButton.GetComponent<SpriteRenderer>().color = _RESUME;
-			float MAINFRAMEBUTTON = 0.7F;
 			Color _MAINFRAMEBUTTON = MainFrameButton.GetComponent<SpriteRenderer>().color;
-			_MAINFRAMEBUTTON.a = MAINFRAMEBUTTON;
+			_MAINFRAMEBUTTON.a = 0.7F;
 			MainFrameButton.GetComponent<SpriteRenderer>().color = _MAINFRAMEBUTTON;		
 			// Returning to play restores normal time after a pause set it to 0.
 			Time.timeScale = 1.0F;								
 			MenuCam.SetActive(false);
 			PauseHud.gameObject.SetActive(true);
 			PauseB.SetActive(true);
-			int XOffset;
-			int YOffset;
-			Rect UpdatePauseInset;
-			Rect UpdatePauseInset2;
 			// Pins the pause button 80 px from the right and 70 px from the top. On a 1920x1080
 			// screen the inset becomes (1840, 1010).
-			XOffset = Screen.width-80;
-			UpdatePauseInset = PauseHud.pixelInset;
-			UpdatePauseInset.x = XOffset;
+			Rect UpdatePauseInset = PauseHud.pixelInset;
+			UpdatePauseInset.x = Screen.width-80;
 			PauseHud.pixelInset = UpdatePauseInset;
-			YOffset = Screen.height-70;
-			UpdatePauseInset2 = PauseHud.pixelInset;
-			UpdatePauseInset2.y = YOffset;
-			PauseHud.pixelInset = UpdatePauseInset2;
+			UpdatePauseInset = PauseHud.pixelInset;
+			UpdatePauseInset.y = Screen.height-70;
+			PauseHud.pixelInset = UpdatePauseInset;
 			foreach(Touch touch in Input.touches)
 			{
 				// The Paused check makes one touch sound only once. Paused then stays true until
@@ -332,21 +315,17 @@ public class BikeAndroid : MonoBehaviour
 		if (System.Object.Equals(Controllable, false))
 		{
 			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = false;
-			float Calibratebutton = 0.7F;
 			Color _CalibratebuttonColor = CalibrateButton.GetComponent<SpriteRenderer>().color;
-			_CalibratebuttonColor.a = Calibratebutton;
+			_CalibratebuttonColor.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColor;	
-			float RESUMEBUTTON = 0.7F;
 			Color _RESUME = ResumeButton.GetComponent<SpriteRenderer>().color;
-			_RESUME.a = RESUMEBUTTON;
+			_RESUME.a = 0.7F;
 			ResumeButton.GetComponent<SpriteRenderer>().color = _RESUME;
-			float MAINFRAMEBUTTON = 0.7F;
 			Color _MAINFRAMEBUTTON = MainFrameButton.GetComponent<SpriteRenderer>().color;
-			_MAINFRAMEBUTTON.a = MAINFRAMEBUTTON;
+			_MAINFRAMEBUTTON.a = 0.7F;
 			MainFrameButton.GetComponent<SpriteRenderer>().color = _MAINFRAMEBUTTON;
-			float _LEADERBOARDB = 0.7F;
 			Color _LEADERBOARD = LeaderBoardButton.GetComponent<SpriteRenderer>().color;
-			_LEADERBOARD.a = _LEADERBOARDB;
+			_LEADERBOARD.a = 0.7F;
 			LeaderBoardButton.GetComponent<SpriteRenderer>().color = _LEADERBOARD;
 			MenuCam.SetActive(true);
 			ResumeText.SetActive(false);
@@ -368,9 +347,8 @@ public class BikeAndroid : MonoBehaviour
 					
 					if (Hit.collider.CompareTag("ResumeB"))
 					{
-						float RESUMEPRESSED = 1F;
 						Color _RESUMEPRESSED = ResumeButton.GetComponent<SpriteRenderer>().color;
-						_RESUMEPRESSED.a = RESUMEPRESSED;
+						_RESUMEPRESSED.a = 1F;
 						ResumeButton.GetComponent<SpriteRenderer>().color = _RESUMEPRESSED;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -382,9 +360,8 @@ public class BikeAndroid : MonoBehaviour
 					}
 					if (Hit.collider.CompareTag("CalibrateB"))
 					{
-						float CAL = 1F;
 						Color _CAL = CalibrateButton.GetComponent<SpriteRenderer>().color;
-						_CAL.a = CAL;
+						_CAL.a = 1F;
 						CalibrateButton.GetComponent<SpriteRenderer>().color = _CAL;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -393,9 +370,8 @@ public class BikeAndroid : MonoBehaviour
 					}
 					if (Hit.collider.CompareTag("MainFrameB"))
 					{
-						float BACK = 1F;
 						Color _BACK = MainFrameButton.GetComponent<SpriteRenderer>().color;
-						_BACK.a = BACK;
+						_BACK.a = 1F;
 						MainFrameButton.GetComponent<SpriteRenderer>().color = _BACK;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -406,9 +382,8 @@ public class BikeAndroid : MonoBehaviour
 					if (Hit.collider.CompareTag("LeaderBoardB"))
 					{
 						KTGameCenter.SharedCenter().ShowLeaderboard("YOUR_LEADERBOARD_ID");
-						float LEADERBOARDBUTTON = 1F;
 						Color _LEADERBOARDPRESSED = LeaderBoardButton.GetComponent<SpriteRenderer>().color;
-						_LEADERBOARDPRESSED.a = LEADERBOARDBUTTON;
+						_LEADERBOARDPRESSED.a = 1F;
 						LeaderBoardButton.GetComponent<SpriteRenderer>().color = _LEADERBOARDPRESSED;	
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -421,21 +396,17 @@ public class BikeAndroid : MonoBehaviour
 		if(Paused == true)
 		{
 			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = false;
-			float CalibratebuttonB = 0.7F;
 			Color _CalibratebuttonColorB = CalibrateButton.GetComponent<SpriteRenderer>().color;
-			_CalibratebuttonColorB.a = CalibratebuttonB;
+			_CalibratebuttonColorB.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColorB;	
-			float RESUMEBUTTONB = 0.7F;
 			Color _RESUMEB = ResumeButton.GetComponent<SpriteRenderer>().color;
-			_RESUMEB.a = RESUMEBUTTONB;
+			_RESUMEB.a = 0.7F;
 			ResumeButton.GetComponent<SpriteRenderer>().color = _RESUMEB;
-			float MAINFRAMEBUTTONB = 0.7F;
 			Color _MAINFRAMEBUTTONB = MainFrameButton.GetComponent<SpriteRenderer>().color;
-			_MAINFRAMEBUTTONB.a = MAINFRAMEBUTTONB;
+			_MAINFRAMEBUTTONB.a = 0.7F;
 			MainFrameButton.GetComponent<SpriteRenderer>().color = _MAINFRAMEBUTTONB;					
-			float _LEADERBOARDB = 0.7F;
 			Color _LEADERBOARD = LeaderBoardButton.GetComponent<SpriteRenderer>().color;
-			_LEADERBOARD.a = _LEADERBOARDB;
+			_LEADERBOARD.a = 0.7F;
 			LeaderBoardButton.GetComponent<SpriteRenderer>().color = _LEADERBOARD;
 			MenuCam.SetActive(true);
 			ResumeText.SetActive(true);
@@ -454,9 +425,8 @@ public class BikeAndroid : MonoBehaviour
 				{
 					if (Hit.collider.CompareTag("ResumeB"))
 					{
-						float RESUMEBUTTON = 1F;
 						Color _RESUME = ResumeButton.GetComponent<SpriteRenderer>().color;
-						_RESUME.a = RESUMEBUTTON;
+						_RESUME.a = 1F;
 						ResumeButton.GetComponent<SpriteRenderer>().color = _RESUME;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();		
@@ -468,9 +438,8 @@ public class BikeAndroid : MonoBehaviour
 					}
 					if (Hit.collider.CompareTag("CalibrateB"))
 					{
-						float CAL = 1F;
 						Color _CAL = CalibrateButton.GetComponent<SpriteRenderer>().color;
-						_CAL.a = CAL;
+						_CAL.a = 1F;
 						CalibrateButton.GetComponent<SpriteRenderer>().color = _CAL;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();					
@@ -479,9 +448,8 @@ public class BikeAndroid : MonoBehaviour
 					}
 					if (Hit.collider.CompareTag("MainFrameB"))
 					{
-						float BACK = 1F;
 						Color _BACK = MainFrameButton.GetComponent<SpriteRenderer>().color;
-						_BACK.a = BACK;
+						_BACK.a = 1F;
 						MainFrameButton.GetComponent<SpriteRenderer>().color = _BACK;							
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -492,9 +460,8 @@ public class BikeAndroid : MonoBehaviour
 					if (Hit.collider.CompareTag("LeaderBoardB"))
 					{
 						KTGameCenter.SharedCenter().ShowLeaderboard("YOUR_LEADERBOARD_ID");
-						float LEADERBOARDBUTTON = 1F;
 						Color _LEADERBOARDPRESSED = LeaderBoardButton.GetComponent<SpriteRenderer>().color;
-						_LEADERBOARDPRESSED.a = LEADERBOARDBUTTON;
+						_LEADERBOARDPRESSED.a = 1F;
 						LeaderBoardButton.GetComponent<SpriteRenderer>().color = _LEADERBOARDPRESSED;	
 						buttonsound.pitch = Random.Range(0.8F, 0.9F);
 						buttonsound.Play();
@@ -524,15 +491,13 @@ public class BikeAndroid : MonoBehaviour
 		if (System.Object.Equals(Controllable, true))
 		{
 			HurtOverlay.SetActive(true);
-			float HurtOverlayAlphaC = 0.8F;
 			Color HurtOverlayC = HurtOverlay.renderer.material.color;
-			HurtOverlayC.a = HurtOverlayAlphaC;
+			HurtOverlayC.a = 0.8F;
 			HurtOverlay.renderer.material.color = HurtOverlayC;
 			StartCoroutine(ShakeCamera());
 			yield return new WaitForSeconds(0.03F);
-			int InverseAlpha = 0;
 			Color InverseColor = HurtOverlay.renderer.material.color;
-			InverseColor.a = InverseAlpha;
+			InverseColor.a = 0;
 			HurtOverlay.renderer.material.color = InverseColor;
 			HurtOverlay.SetActive(false);
 		}

@@ -28,8 +28,6 @@ public class BulletStun : MonoBehaviour {
 		// Sends Stun with a value of 1 rather than ApplyDamage; this shot deals no damage.
 		if (hit.tag == "Player") {
 				Instantiate (sparks, transform.position, transform.rotation);
-				var bhit = hit.transform.position.x - transform.position.x;
-				var bhitz = transform.position.z - hit.transform.position.z;
 				hit.collider.SendMessageUpwards ("Stun", 1, SendMessageOptions.DontRequireReceiver);
 				Destroy (gameObject);
 			}
@@ -51,8 +49,6 @@ public class BulletStun : MonoBehaviour {
 		if (deflected == true) {
 			if (hit.tag == "Enemy") {
 				Instantiate (sparks, transform.position, transform.rotation);
-				var bhit = hit.transform.position.x - transform.position.x;
-				var bhitz = hit.transform.position.z - transform.position.z;
 				hit.collider.SendMessageUpwards ("Stun", 1, SendMessageOptions.DontRequireReceiver);
 				Destroy (gameObject);
 				deflected = false;

@@ -17,9 +17,9 @@ public class Cargen : MonoBehaviour {
 			// Empty Cars or SpawnPoints arrays would make the indexing below throw.
 			yield return new WaitForSeconds(1 * Random.Range(Min, Max));
 
-			GameObject go = Cars[Random.Range(0, Cars.Length)];
-			GameObject go2 = SpawnPoints[Random.Range(0, SpawnPoints.Length)];
-			GameObject go3 = (GameObject)Instantiate(go, go2.transform.position, transform.rotation);
+			GameObject car = Cars[Random.Range(0, Cars.Length)];
+			GameObject spawnPoint = SpawnPoints[Random.Range(0, SpawnPoints.Length)];
+			Instantiate(car, spawnPoint.transform.position, transform.rotation);
 		}
 	}
 	

@@ -44,7 +44,6 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 
 	public virtual void LateUpdate ()
 	{
-		bool sc = true;
 		 
 		// The x is taken before any movement this frame, so the lean checks below can tell which
 		// way the bomb moved sideways.
@@ -153,7 +152,7 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 		}
 		
 		// After detonation the bomb drifts back along z while the explosion animation plays.
-		if( dead == sc){
+		if( dead){
 			var h7 = Mathf.Lerp(transform.position.z, transform.position.z - 10,5 * Time.deltaTime);                
 			
 			var h8 = transform.position ; h8.z = h7; transform.position = h8;		

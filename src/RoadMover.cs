@@ -12,12 +12,9 @@ public class RoadMover : MonoBehaviour
     public virtual void Update ()
     {
 	if (transform.position.z <= NearPoint){
-		float distance = Spoint.position.z;
 		Vector3 pos = transform.position;
-		float tempVar = distance;
-		pos.z = tempVar;
-		Vector3 tempVar1 = pos;
-		transform.position = tempVar1;
+		pos.z = Spoint.position.z;
+		transform.position = pos;
 	}	
 	}
 

@@ -11,19 +11,15 @@ public class ScrollInterlace : MonoBehaviour
 		if (transform.position.y > 0.48f)
 		{
 		Vector3 pos = transform.position;			
-		int tempVar = 0;
-		pos.y = tempVar;
-		Vector3 tempVar1 = pos;
-		transform.position = tempVar1;
+		pos.y = 0;
+		transform.position = pos;
 		}
 		else
 		{
-		float tempVar2 = transform.position.y + Time.deltaTime * 0.2f;			
 		Vector3 pos2 = transform.position;
 		
-		pos2.y = tempVar2;
-		Vector3 tempVar3 = pos2;
-		transform.position = tempVar3;
+		pos2.y = transform.position.y + Time.deltaTime * 0.2f;
+		transform.position = pos2;
 		}
 	}
 }

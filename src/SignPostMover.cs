@@ -14,12 +14,9 @@ public class SignPostMover : MonoBehaviour
     {
 	if (transform.position.z <= NearPoint){
 		transform.gameObject.SetActive(false);
-			float distance = Spoint;
 			Vector3 pos = transform.position;
-			float tempVar = distance;
-			pos.z = tempVar;
-			Vector3 tempVar1 = pos;
-			transform.position = tempVar1;
+			pos.z = Spoint;
+			transform.position = pos;
 	}	
 	}
 }

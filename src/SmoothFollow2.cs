@@ -25,12 +25,9 @@ public class SmoothFollow2 : MonoBehaviour
 		transform.position = Vector3.Lerp(transform.position, target.transform.position, smoothTime * Time.deltaTime);
 		
 		// z is forced to -15.97 after the lerp, so only x and y follow the target.
-		float an = -15.97f;
 		Vector3 pos = thisTransform.position;
-		float tempVar = an;
-		pos.z = tempVar;
-		Vector3 tempVar1 = pos;
-		thisTransform.position = tempVar1;
+		pos.z = -15.97f;
+		thisTransform.position = pos;
 	}
 
 }

@@ -53,8 +53,6 @@ public class SpawnControlProgress : MonoBehaviour
 		Application.targetFrameRate = 30;
 		(Player.GetComponent(typeof(BikeAndroid)) as BikeAndroid).enabled = false;
 		(Player.GetComponent(typeof(PlayerAttackColliderAndroid)) as PlayerAttackColliderAndroid).enabled = false;
-		// This local hides the onetime field; the field itself is not reset here.
-		bool onetime = false;
 		BossIsHere = false;
 		tunelles = true;
 		startgame = false;
@@ -120,15 +118,14 @@ public class SpawnControlProgress : MonoBehaviour
 	
 	public virtual void  MoveTram ()
 	{
-		bool tru = true;
 		// The tram appears only while tunelles is true, no boss is present and neither tunnel
 		// object is active.
-		if (tunelles == tru && ! BossIsHere && ! Tunnel1.activeSelf && ! Tunnel2.activeSelf && ! Tram.activeSelf)
+		if (tunelles && ! BossIsHere && ! Tunnel1.activeSelf && ! Tunnel2.activeSelf && ! Tram.activeSelf)
 		{
 		Tram.SetActive(true);
 		}
 		else
-		if (! tunelles || BossIsHere == tru || Tunnel1.activeSelf == tru || Tunnel2.activeSelf == tru)
+		if (! tunelles || BossIsHere || Tunnel1.activeSelf || Tunnel2.activeSelf)
 		{
 		Tram.SetActive(false);
 		}
@@ -140,14 +137,13 @@ public class SpawnControlProgress : MonoBehaviour
 	
 	public virtual IEnumerator  MoveSignPost ()
 	{
-		bool tru = true;
-		if (tunelles == tru && ! BossIsHere && ! Tunnel1.activeSelf && ! Tunnel2.activeSelf && ! SignPost.activeSelf)
+		if (tunelles && ! BossIsHere && ! Tunnel1.activeSelf && ! Tunnel2.activeSelf && ! SignPost.activeSelf)
 		{
 			yield return new WaitForSeconds(2);
 			SignPost.SetActive(true);
 			yield break;
 		}
-		if (! tunelles || BossIsHere == tru || Tunnel1.activeSelf == tru || Tunnel2.activeSelf == tru)
+		if (! tunelles || BossIsHere || Tunnel1.activeSelf || Tunnel2.activeSelf)
 		{
 			// The sign is hidden only while no camera renders it, so it never disappears in view.
 			if (! SignPost.renderer.isVisible)
@@ -161,7 +157,6 @@ public class SpawnControlProgress : MonoBehaviour
 	
 	public virtual void  MoveTunnel ()
 	{
-		bool tru = true;
 		// Only the first two entries of Tunnels are used; the array needs at least two.
 		for (int i = 0; i < 2; i++)
 		{
@@ -169,10 +164,6 @@ public class SpawnControlProgress : MonoBehaviour
 			{
 				Tunnels[i].SetActive(true);
 				break;
-			}
-			else
-			if (Tunnels[i].activeSelf == tru)
-			{
 			}
 		}
 	}

@@ -7,6 +7,6 @@ public Transform projectile;
  while(true){
  // Spawns a copy after a random wait of 0.5 to 2 seconds, endlessly.
  yield return new WaitForSeconds(Random.Range(0.5f, 2f));
- Transform clone = (Transform)Instantiate(projectile, transform.position, transform.rotation);}
+ Instantiate(projectile, transform.position, transform.rotation);}
  }
 }

@@ -9,6 +9,6 @@ public float Timing = 0.45f;
  while(true){
  // Clones appear every Timing seconds at this spawner's position and rotation.
  yield return new WaitForSeconds(Timing);
- Transform clone = (Transform)Instantiate(projectile, transform.position, transform.rotation);}
+ Instantiate(projectile, transform.position, transform.rotation);}
  }
 }
