@@ -194,9 +194,9 @@ public class BikeAndroid : MonoBehaviour
 	public virtual IEnumerator Stunned ()
 	{
 		StunFX.SetActive(true);
-		(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = true;
+		Camera.main.GetComponent<GlitchEffect>().enabled = true;
 		yield return new WaitForSeconds(6);
-		(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = false;
+		Camera.main.GetComponent<GlitchEffect>().enabled = false;
 		StunFX.SetActive(false);
 		PControllable = true;
 		IsStunned = 0;
@@ -275,8 +275,8 @@ public class BikeAndroid : MonoBehaviour
 	{
 		if (System.Object.Equals(Controllable, true))
 		{
-			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).enabled = IsStunned > 0;
-			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = true;
+			Camera.main.GetComponent<GlitchEffect>().enabled = IsStunned > 0;
+			GetComponent<PlayerAttackColliderAndroid>().enabled = true;
 			Color _CalibratebuttonColor = CalibrateButton.GetComponent<SpriteRenderer>().color;
 			_CalibratebuttonColor.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColor;	
@@ -314,7 +314,7 @@ public class BikeAndroid : MonoBehaviour
 		// This is the game-over state that Death sets after its half-second delay.
 		if (System.Object.Equals(Controllable, false))
 		{
-			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = false;
+			GetComponent<PlayerAttackColliderAndroid>().enabled = false;
 			Color _CalibratebuttonColor = CalibrateButton.GetComponent<SpriteRenderer>().color;
 			_CalibratebuttonColor.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColor;	
@@ -330,7 +330,7 @@ public class BikeAndroid : MonoBehaviour
 			MenuCam.SetActive(true);
 			ResumeText.SetActive(false);
 			RestartText.SetActive(true);
-			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).intensity = 1;
+			Camera.main.GetComponent<GlitchEffect>().intensity = 1;
 			PauseHud.gameObject.SetActive(false);
 			PauseB.SetActive(false);
 			ScoreText.text = string.Empty + Scorenum;
@@ -395,7 +395,7 @@ public class BikeAndroid : MonoBehaviour
 		// depend on timeScale.
 		if(Paused == true)
 		{
-			(GetComponent("PlayerAttackColliderAndroid") as PlayerAttackColliderAndroid).enabled = false;
+			GetComponent<PlayerAttackColliderAndroid>().enabled = false;
 			Color _CalibratebuttonColorB = CalibrateButton.GetComponent<SpriteRenderer>().color;
 			_CalibratebuttonColorB.a = 0.7F;
 			CalibrateButton.GetComponent<SpriteRenderer>().color = _CalibratebuttonColorB;	
@@ -411,7 +411,7 @@ public class BikeAndroid : MonoBehaviour
 			MenuCam.SetActive(true);
 			ResumeText.SetActive(true);
 			RestartText.SetActive(false);
-			(Camera.main.GetComponent("GlitchEffect") as GlitchEffect).intensity = 4;
+			Camera.main.GetComponent<GlitchEffect>().intensity = 4;
 			PauseHud.gameObject.SetActive(false);
 			PauseB.SetActive(false);
 			ScoreText.text = string.Empty + Scorenum;
@@ -509,9 +509,9 @@ public class BikeAndroid : MonoBehaviour
 	{
 		if (System.Object.Equals(Controllable, true))
 		{
-		(Camera.main.GetComponent("CamShake") as CamShake).enabled = true;
+		Camera.main.GetComponent<CamShake>().enabled = true;
 		yield return new WaitForSeconds(0.3F);
-		(Camera.main.GetComponent("CamShake") as CamShake).enabled = false;
+		Camera.main.GetComponent<CamShake>().enabled = false;
 		}
 		yield break;
 	}

@@ -241,7 +241,7 @@ public class EnemyAI_Boss : MonoBehaviour {
 				Explosions[i].SetActive(true);
 				Explosions[i].transform.position = new Vector3(Explosions[i].transform.position.x, Explosions[i].transform.position.y, transform.position.z - 5);
 				
-				((Animator) Explosions[i].GetComponent(typeof(Animator))).Play("ExplosionSpriteAnim");
+				Explosions[i].GetComponent<Animator>().Play("ExplosionSpriteAnim");
 				
 				// The explosion stays visible for 0.5 s, then is hidden so the slot can be reused.
 				yield return new WaitForSeconds(0.5f);

@@ -280,9 +280,9 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 	/// This requires a CamShake component on the main camera and turns it on for half a second.
 	/// </summary>
 	public virtual IEnumerator ShakeCamera(){
-		(Camera.main.GetComponent(typeof(CamShake)) as CamShake).enabled=true;
+		Camera.main.GetComponent<CamShake>().enabled=true;
 		yield return new WaitForSeconds(0.5f);
-		(Camera.main.GetComponent(typeof(CamShake)) as CamShake).enabled=false;
+		Camera.main.GetComponent<CamShake>().enabled=false;
 		
 	}
 	

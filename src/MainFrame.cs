@@ -78,24 +78,24 @@ public class MainFrame : MonoBehaviour
 		Time.timeScale = 1f;
 		// Button alpha follows one rule throughout the screen: 0.5 is idle and 1 is selected. File
 		// frames use 0.3 when idle and 0.9 when selected.
-		Color folderColor = ((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color;
+		Color folderColor = FolderButton.GetComponent<SpriteRenderer>().color;
 		folderColor.a = 0.5f;
-		((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color = folderColor;
-		Color aboutColor = ((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color;
+		FolderButton.GetComponent<SpriteRenderer>().color = folderColor;
+		Color aboutColor = AboutButton.GetComponent<SpriteRenderer>().color;
 		aboutColor.a = 0.5f;
-		((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color = aboutColor;
-		Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+		AboutButton.GetComponent<SpriteRenderer>().color = aboutColor;
+		Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 		frame1Color.a = 0.3f;
-		((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-		Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+		FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+		Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 		frame2Color.a = 0.3f;
-		((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
-		Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+		FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
+		Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 		frame3Color.a = 0.3f;
-		((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
-		Color runBGColor = ((SpriteRenderer)RunButtonBG.GetComponent(typeof(SpriteRenderer))).color;
+		FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
+		Color runBGColor = RunButtonBG.GetComponent<SpriteRenderer>().color;
 		runBGColor.a = 0.6f;
-		((SpriteRenderer)RunButtonBG.GetComponent(typeof(SpriteRenderer))).color = runBGColor;
+		RunButtonBG.GetComponent<SpriteRenderer>().color = runBGColor;
 		// Every panel starts hidden so that Boot can reveal them in order.
 		FolderOn = false;
 		File1On = false;
@@ -154,12 +154,12 @@ public class MainFrame : MonoBehaviour
 					if (FolderOn)
 					{
 						StartCoroutine(GlitchIt());
-						Color folderColor = ((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color;
+						Color folderColor = FolderButton.GetComponent<SpriteRenderer>().color;
 						folderColor.a = 1f;
-						((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color = folderColor;
-						Color aboutColor = ((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color;
+						FolderButton.GetComponent<SpriteRenderer>().color = folderColor;
+						Color aboutColor = AboutButton.GetComponent<SpriteRenderer>().color;
 						aboutColor.a = 0.5f;
-						((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color = aboutColor;
+						AboutButton.GetComponent<SpriteRenderer>().color = aboutColor;
 						Vector3 aboutPosition = AboutButton.transform.position;
 						// The transform position and the guiTexture pixelInset must change
 						// together. HitTest reads the inset, so moving only the sprite would leave
@@ -180,21 +180,21 @@ public class MainFrame : MonoBehaviour
 					else
 					{
 						StartCoroutine(GlitchIt());
-						Color folderColor = ((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color;
+						Color folderColor = FolderButton.GetComponent<SpriteRenderer>().color;
 						folderColor.a = 0.5f;
-						((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color = folderColor;
-						Color aboutColor = ((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color;
+						FolderButton.GetComponent<SpriteRenderer>().color = folderColor;
+						Color aboutColor = AboutButton.GetComponent<SpriteRenderer>().color;
 						aboutColor.a = 0.5f;
-						((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color = aboutColor;
-						Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+						AboutButton.GetComponent<SpriteRenderer>().color = aboutColor;
+						Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 						frame1Color.a = 0.3f;
-						((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-						Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+						FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+						Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 						frame2Color.a = 0.3f;
-						((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
-						Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+						FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
+						Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 						frame3Color.a = 0.3f;
-						((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
+						FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
 						Vector3 aboutPosition = AboutButton.transform.position;
 						aboutPosition.y = 0.2100063f;
 						AboutButton.transform.position = aboutPosition;
@@ -221,21 +221,21 @@ public class MainFrame : MonoBehaviour
 					StartCoroutine(GlitchIt());
 					buttonsound.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 					buttonsound.Play();
-					Color folderColor = ((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color;
+					Color folderColor = FolderButton.GetComponent<SpriteRenderer>().color;
 					folderColor.a = 0.5f;
-					((SpriteRenderer)FolderButton.GetComponent(typeof(SpriteRenderer))).color = folderColor;
-					Color aboutColor = ((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color;
+					FolderButton.GetComponent<SpriteRenderer>().color = folderColor;
+					Color aboutColor = AboutButton.GetComponent<SpriteRenderer>().color;
 					aboutColor.a = 1f;
-					((SpriteRenderer)AboutButton.GetComponent(typeof(SpriteRenderer))).color = aboutColor;
-					Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+					AboutButton.GetComponent<SpriteRenderer>().color = aboutColor;
+					Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 					frame1Color.a = 0.3f;
-					((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-					Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+					Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 					frame2Color.a = 0.3f;
-					((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
-					Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
+					Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 					frame3Color.a = 0.3f;
-					((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
+					FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
 					Vector3 aboutPosition = AboutButton.transform.position;
 					aboutPosition.y = 0.2100063f;
 					AboutButton.transform.position = aboutPosition;
@@ -260,15 +260,15 @@ public class MainFrame : MonoBehaviour
 					StartCoroutine(GlitchIt());
 					buttonsound.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 					buttonsound.Play();
-					Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+					Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 					frame1Color.a = 0.9f;
-					((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-					Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+					Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 					frame2Color.a = 0.3f;
-					((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
-					Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
+					Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 					frame3Color.a = 0.3f;
-					((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
+					FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
 					Logos.SetActive(false);
 					EmptyDataFile.SetActive(false);
 					RunButton.SetActive(true);
@@ -280,15 +280,15 @@ public class MainFrame : MonoBehaviour
 					StartCoroutine(GlitchIt());
 					buttonsound.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 					buttonsound.Play();
-					Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+					Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 					frame2Color.a = 0.9f;
-					((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
-					Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
+					Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 					frame1Color.a = 0.3f;
-					((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-					Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+					Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 					frame3Color.a = 0.3f;
-					((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
+					FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
 					Logos.SetActive(false);
 					EmptyDataFile.SetActive(true);
 					RunButton.SetActive(false);
@@ -300,15 +300,15 @@ public class MainFrame : MonoBehaviour
 					StartCoroutine(GlitchIt());
 					buttonsound.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 					buttonsound.Play();
-					Color frame3Color = ((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color;
+					Color frame3Color = FileFrame3.GetComponent<SpriteRenderer>().color;
 					frame3Color.a = 0.9f;
-					((SpriteRenderer)FileFrame3.GetComponent(typeof(SpriteRenderer))).color = frame3Color;
-					Color frame1Color = ((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame3.GetComponent<SpriteRenderer>().color = frame3Color;
+					Color frame1Color = FileFrame1.GetComponent<SpriteRenderer>().color;
 					frame1Color.a = 0.3f;
-					((SpriteRenderer)FileFrame1.GetComponent(typeof(SpriteRenderer))).color = frame1Color;
-					Color frame2Color = ((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color;
+					FileFrame1.GetComponent<SpriteRenderer>().color = frame1Color;
+					Color frame2Color = FileFrame2.GetComponent<SpriteRenderer>().color;
 					frame2Color.a = 0.3f;
-					((SpriteRenderer)FileFrame2.GetComponent(typeof(SpriteRenderer))).color = frame2Color;
+					FileFrame2.GetComponent<SpriteRenderer>().color = frame2Color;
 					Logos.SetActive(false);
 					EmptyDataFile.SetActive(true);
 					RunButton.SetActive(false);
@@ -348,9 +348,9 @@ public class MainFrame : MonoBehaviour
 					{
 						buttonsound.pitch = UnityEngine.Random.Range(0.8f, 0.9f);
 						buttonsound.Play();
-						Color runBGColor = ((SpriteRenderer)RunButtonBG.GetComponent(typeof(SpriteRenderer))).color;
+						Color runBGColor = RunButtonBG.GetComponent<SpriteRenderer>().color;
 						runBGColor.a = 1f;
-						((SpriteRenderer)RunButtonBG.GetComponent(typeof(SpriteRenderer))).color = runBGColor;
+						RunButtonBG.GetComponent<SpriteRenderer>().color = runBGColor;
 						// RunCourier clears MainFrameOn, so no more menu input is taken while the
 						// scene loads.
 						StartCoroutine(RunCourier());
@@ -367,7 +367,7 @@ public class MainFrame : MonoBehaviour
 		// Input is turned off before the 2 s wait so that buttons cannot be pressed during the
 		// transition.
 		MainFrameOn = false;
-		((GlitchEffect)Camera.main.GetComponent(typeof(GlitchEffect))).intensity = 5f;
+		Camera.main.GetComponent<GlitchEffect>().intensity = 5f;
 		yield return new WaitForSeconds(2f);
 		// The scene is chosen from the stored preference, not from IntroPlayOn. The File1On block
 		// keeps the two in sync while file 1 is selected.
@@ -383,11 +383,11 @@ public class MainFrame : MonoBehaviour
 
 	public virtual IEnumerator Boot()
 	{
-		((GlitchEffect)Camera.main.GetComponent(typeof(GlitchEffect))).intensity = 1f;
+		Camera.main.GetComponent<GlitchEffect>().intensity = 1f;
 		yield return new WaitForSeconds(0.5f);
 		BG.SetActive(true);
 		yield return new WaitForSeconds(3f);
-		((GlitchEffect)Camera.main.GetComponent(typeof(GlitchEffect))).intensity = 0.25f;
+		Camera.main.GetComponent<GlitchEffect>().intensity = 0.25f;
 		Logo.SetActive(true);
 		yield return new WaitForSeconds(2f);
 		Cursor.SetActive(true);
@@ -414,9 +414,9 @@ public class MainFrame : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator GlitchIt()
 	{
-		((GlitchEffect)Camera.main.GetComponent(typeof(GlitchEffect))).intensity = 1.5f;
+		Camera.main.GetComponent<GlitchEffect>().intensity = 1.5f;
 		yield return new WaitForSeconds(0.05f);
-		((GlitchEffect)Camera.main.GetComponent(typeof(GlitchEffect))).intensity = 0.25f;
+		Camera.main.GetComponent<GlitchEffect>().intensity = 0.25f;
 	}
 
 	public virtual void Main()

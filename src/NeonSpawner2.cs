@@ -49,7 +49,7 @@ public class NeonSpawner2 : MonoBehaviour
 		interval = UnityEngine.Random.Range(1, 4);
 		for (int i = 0; i < length; i++)
 		{
-			((SpriteRenderer)array[i].gameObject.GetComponent(typeof(SpriteRenderer))).sprite = NeonSigns[UnityEngine.Random.Range(0, NeonSigns.Length)];
+			array[i].GetComponent<SpriteRenderer>().sprite = NeonSigns[UnityEngine.Random.Range(0, NeonSigns.Length)];
 		}
 	}
 

@@ -77,7 +77,7 @@ public class SpawnControlOncoming : MonoBehaviour
 				// for that moment the car is active at its old position.
 				OnComingCars[i].SetActive(true);
 				OnComingCars[i].gameObject.transform.position = spawn.transform.position;
-				(OnComingCars[i].GetComponent(typeof(TimedObjectDestructor)) as TimedObjectDestructor).Activate();
+				OnComingCars[i].GetComponent<TimedObjectDestructor>().Activate();
 				break;
 			}
 			else
@@ -86,7 +86,7 @@ public class SpawnControlOncoming : MonoBehaviour
 				{
 					OnComingCars2[i].SetActive(true);
 					OnComingCars2[i].gameObject.transform.position = spawn.transform.position;
-					(OnComingCars2[i].GetComponent(typeof(TimedObjectDestructor)) as TimedObjectDestructor).Activate();
+					OnComingCars2[i].GetComponent<TimedObjectDestructor>().Activate();
 					break;
 				}
 				else
@@ -95,7 +95,7 @@ public class SpawnControlOncoming : MonoBehaviour
 					{
 						OnComingCars3[i].SetActive(true);
 						OnComingCars3[i].gameObject.transform.position = spawn.transform.position;
-						(OnComingCars3[i].GetComponent(typeof(TimedObjectDestructor)) as TimedObjectDestructor).Activate();
+						OnComingCars3[i].GetComponent<TimedObjectDestructor>().Activate();
 						break;
 					}
 					else
@@ -104,7 +104,7 @@ public class SpawnControlOncoming : MonoBehaviour
 						{
 							OnComingCars4[i].SetActive(true);
 							OnComingCars4[i].gameObject.transform.position = spawn.transform.position;
-							(OnComingCars4[i].GetComponent(typeof(TimedObjectDestructor)) as TimedObjectDestructor).Activate();
+							OnComingCars4[i].GetComponent<TimedObjectDestructor>().Activate();
 							break;
 						}
 						else
@@ -113,7 +113,7 @@ public class SpawnControlOncoming : MonoBehaviour
 							{
 								OnComingCars5[i].SetActive(true);
 								OnComingCars5[i].gameObject.transform.position = spawn.transform.position;
-								(OnComingCars5[i].GetComponent(typeof(TimedObjectDestructor)) as TimedObjectDestructor).Activate();
+								OnComingCars5[i].GetComponent<TimedObjectDestructor>().Activate();
 								break;
 							}
 						}

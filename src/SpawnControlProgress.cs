@@ -51,8 +51,8 @@ public class SpawnControlProgress : MonoBehaviour
 	public virtual IEnumerator  Start ()
 	{
 		Application.targetFrameRate = 30;
-		(Player.GetComponent(typeof(BikeAndroid)) as BikeAndroid).enabled = false;
-		(Player.GetComponent(typeof(PlayerAttackColliderAndroid)) as PlayerAttackColliderAndroid).enabled = false;
+		Player.GetComponent<BikeAndroid>().enabled = false;
+		Player.GetComponent<PlayerAttackColliderAndroid>().enabled = false;
 		BossIsHere = false;
 		tunelles = true;
 		startgame = false;
@@ -76,7 +76,7 @@ public class SpawnControlProgress : MonoBehaviour
 		while (true)
 		{
 			// The int overload excludes 25, so the tram check runs every 15 to 24 whole seconds.
-			yield return new WaitForSeconds((System.Single)UnityEngine.Random.Range(15, 25));
+			yield return new WaitForSeconds(UnityEngine.Random.Range(15, 25));
 			MoveTram();
 		}
 	}
@@ -109,8 +109,8 @@ public class SpawnControlProgress : MonoBehaviour
 	{
 		BikeAndroid.InputModeSel = mode;
 		PlayerAttackColliderAndroid.InputModeSelA = mode;
-		(Player.GetComponent(typeof(BikeAndroid)) as BikeAndroid).enabled = true;
-		(Player.GetComponent(typeof(PlayerAttackColliderAndroid)) as PlayerAttackColliderAndroid).enabled = true;
+		Player.GetComponent<BikeAndroid>().enabled = true;
+		Player.GetComponent<PlayerAttackColliderAndroid>().enabled = true;
 		TutCam.SetActive(false);
 		startgame = true;
 		ReRun();
@@ -176,8 +176,8 @@ public class SpawnControlProgress : MonoBehaviour
 	public virtual void  Progression ()
 	{
 		CarSpawner.SetActive(true);
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 1;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 2;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 1;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 2;
 		Invoke("Wave1", 15);
 		Invoke("Wave2", 60);
 		Invoke("Wave3", 100);
@@ -220,47 +220,47 @@ public class SpawnControlProgress : MonoBehaviour
 	
 	public virtual void  Wave2 ()
 	{
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 0.5f;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 1;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Min = 4;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Max = 8;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 0.5f;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 1;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Min = 4;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Max = 8;
 		HealthSpawner.SetActive(true);
 	}
 	
 	public virtual void  Wave3 ()
 	{
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 0.3f;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 0.8f;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Min = 1;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Max = 4;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 0.3f;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 0.8f;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Min = 1;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Max = 4;
 	}
 	
 	public virtual void  Wave4 ()
 	{
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 0.8f;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 1.5f;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 0.8f;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 1.5f;
 		EnemyRangedSpawner.SetActive(true);
 		ShieldSpawner.SetActive(true);
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Min = 3;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Max = 6;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Min = 3;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Max = 6;
 	}
 	
 	public virtual void  Wave5 ()
 	{
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 0.5f;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 0.9f;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 0.5f;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 0.9f;
 	}
 	
 	public virtual void  Wave6 ()
 	{
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Min = 2;
-		(EnemyMeleeSpawner.GetComponent(typeof(SpawnControlEnemyMelee)) as SpawnControlEnemyMelee).Max = 5;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Min = 2;
+		EnemyMeleeSpawner.GetComponent<SpawnControlEnemyMelee>().Max = 5;
 	}
 	
 	public virtual void  Wave7 ()
 	{
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Min = 0.8f;
-		(CarSpawner.GetComponent(typeof(SpawnControlCars)) as SpawnControlCars).Max = 1.5f;
+		CarSpawner.GetComponent<SpawnControlCars>().Min = 0.8f;
+		CarSpawner.GetComponent<SpawnControlCars>().Max = 1.5f;
 		EnemyMeleeSpawner.SetActive(false);
 		EnemyRangedSpawner.SetActive(false);
 	}
@@ -303,7 +303,7 @@ public class SpawnControlProgress : MonoBehaviour
 	
 	public virtual IEnumerator  ShakeCamera ()
 	{
-		(Camera.main.GetComponent(typeof(CamShake)) as CamShake).enabled = true;
+		Camera.main.GetComponent<CamShake>().enabled = true;
 		HurtOverlay.SetActive(true);
 		this.audio.Play();
 		// Only alpha changes, so the overlay flashes 4 times at 0.8 alpha, 0.5 s on and 0.5 s off.
@@ -330,7 +330,7 @@ public class SpawnControlProgress : MonoBehaviour
 		HurtOverlay.renderer.material.color = new Color(HurtOverlay.renderer.material.color.r, HurtOverlay.renderer.material.color.g, HurtOverlay.renderer.material.color.b, 0);
 		// Shake and overlay are turned off together to end the alarm.
 		HurtOverlay.SetActive(false);
-		(Camera.main.GetComponent(typeof(CamShake)) as CamShake).enabled = false;
+		Camera.main.GetComponent<CamShake>().enabled = false;
 	}
 	
 	public virtual void  Tunnelon ()
