@@ -73,7 +73,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 		// Sampled before any movement this frame; the lean code compares against it to tell
 		// whether the enemy moved left or right.
 		float startX = this.transform.position.x;
-		if (!(this.enemyHealth > 0))
+		if (this.enemyHealth <= 0)
 		{
 			// Runs every frame while health is at or below zero, so Death is started again each
 			// frame until the object is deactivated; scored keeps the points from being awarded
@@ -84,35 +84,35 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 		{
 			// Soft bounds: each axis eases back toward its limit instead of clamping. At 60 fps, 5
 			// * deltaTime is about 0.083, so z = 0 moves to about 0.25 in one frame.
-			if (!(this.transform.position.z > 3))
+			if (this.transform.position.z <= 3)
 			{
 				float newZ = UnityEngine.Mathf.Lerp(this.transform.position.z, 3, 5 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.z = newZ;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.z < 50))
+			if (this.transform.position.z >= 50)
 			{
 				float newZ = UnityEngine.Mathf.Lerp(this.transform.position.z, 50, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.z = newZ;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.x < -1))
+			if (this.transform.position.x >= -1)
 			{
 				float newX = UnityEngine.Mathf.Lerp(this.transform.position.x, -1, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.x = newX;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.x > -11.4f))
+			if (this.transform.position.x <= -11.4f)
 			{
 				float newX = UnityEngine.Mathf.Lerp(this.transform.position.x, -11.4f, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.x = newX;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.y > 0.8f))
+			if (this.transform.position.y <= 0.8f)
 			{
 				float newY = UnityEngine.Mathf.Lerp(this.transform.position.y, 0.8f, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
@@ -189,12 +189,12 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			this.transform.position = followPosition;
 			// Uses differences of absolute coordinates, not a true distance; with x kept between
 			// -11.4 and -1 this compares how far each sits from x = 0.
-			if (UnityEngine.Mathf.Abs(player.position.x) - UnityEngine.Mathf.Abs(this.transform.position.x) < 6 || !(UnityEngine.Mathf.Abs(player.position.z) - UnityEngine.Mathf.Abs(this.transform.position.z) >= 6))
+			if (UnityEngine.Mathf.Abs(player.position.x) - UnityEngine.Mathf.Abs(this.transform.position.x) < 6 || UnityEngine.Mathf.Abs(player.position.z) - UnityEngine.Mathf.Abs(this.transform.position.z) < 6)
 			{
 				this.transform.position = UnityEngine.Vector3.Lerp(this.transform.position, player.position, this.smooth * UnityEngine.Time.deltaTime * 2);
 				// Moved toward +x this frame: tilt to 20 degrees. ROTT is only a target rotation;
 				// Lean eases toward it at 2 * deltaTime per frame.
-				if (!(this.transform.position.x <= startX))
+				if (this.transform.position.x > startX)
 				{
 					this.ROTT.rotation = UnityEngine.Quaternion.Euler(0, 0, 20);
 					float leanZ = UnityEngine.Mathf.LerpAngle(this.Lean.eulerAngles.z, this.ROTT.eulerAngles.z, 2 * UnityEngine.Time.deltaTime);
@@ -202,7 +202,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 					leanAngles.z = leanZ;
 					this.Lean.eulerAngles = leanAngles;
 				}
-				if (!(this.transform.position.x >= startX))
+				if (this.transform.position.x < startX)
 				{
 					this.ROTT.rotation = UnityEngine.Quaternion.Euler(0, 0, -20);
 					float leanZ = UnityEngine.Mathf.LerpAngle(this.Lean.eulerAngles.z, this.ROTT.eulerAngles.z, 2 * UnityEngine.Time.deltaTime);
@@ -213,7 +213,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			}
 			// When nearly level with the player sideways (under 0.7), the lean returns to upright
 			// faster, at 5 * deltaTime.
-			if (!(UnityEngine.Mathf.Abs(player.position.x) - UnityEngine.Mathf.Abs(this.transform.position.x) >= 0.7f))
+			if (UnityEngine.Mathf.Abs(player.position.x) - UnityEngine.Mathf.Abs(this.transform.position.x) < 0.7f)
 			{
 				this.ROTT.rotation = UnityEngine.Quaternion.Euler(0, 0, 0);
 				float leanZ = UnityEngine.Mathf.LerpAngle(this.Lean.eulerAngles.z, this.ROTT.eulerAngles.z, 5 * UnityEngine.Time.deltaTime);
@@ -223,7 +223,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			}
 			// Strikes at most once every fireRateE seconds (0.8 by default); lastShotE resets even
 			// when nothing was hit.
-			if (!(UnityEngine.Time.time <= this.fireRateE + this.lastShotE))
+			if (UnityEngine.Time.time > this.fireRateE + this.lastShotE)
 			{
 				RaycastHit hitRight;
 				hitRight = new RaycastHit();

@@ -66,7 +66,7 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if (!(this.enemyHealth > 0))
+		if (this.enemyHealth <= 0)
 		{
 			this.StartCoroutine_Auto(this.Death());
 		}
@@ -86,35 +86,35 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 			this.transform.position = followPosition;
 			// Minimum z is 8, not 3 as for melee, which keeps more distance; the x lower bound is
 			// -11.6.
-			if (!(this.transform.position.z > 8))
+			if (this.transform.position.z <= 8)
 			{
 				float newZ = UnityEngine.Mathf.Lerp(this.transform.position.z, 8, 5 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.z = newZ;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.z < 50))
+			if (this.transform.position.z >= 50)
 			{
 				float newZ = UnityEngine.Mathf.Lerp(this.transform.position.z, 50, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.z = newZ;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.x < -1))
+			if (this.transform.position.x >= -1)
 			{
 				float newX = UnityEngine.Mathf.Lerp(this.transform.position.x, -1, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.x = newX;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.x > -11.6f))
+			if (this.transform.position.x <= -11.6f)
 			{
 				float newX = UnityEngine.Mathf.Lerp(this.transform.position.x, -11.6f, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
 				position.x = newX;
 				this.transform.position = position;
 			}
-			if (!(this.transform.position.y > 0.8f))
+			if (this.transform.position.y <= 0.8f)
 			{
 				float newY = UnityEngine.Mathf.Lerp(this.transform.position.y, 0.8f, 10 * UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 position = this.transform.position;
@@ -125,7 +125,7 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 			this.Gun.transform.rotation = UnityEngine.Quaternion.Slerp(this.Gun.transform.rotation, aim, UnityEngine.Time.deltaTime * 5);
 			// Random 0.5 to 1 second of extra delay is drawn on every check, so the real interval
 			// is about 3 to 3.5 seconds with the default rate of 2.5.
-			if (!(UnityEngine.Time.time <= this.fireRateE + this.lastShotE + UnityEngine.Random.Range(0.5f, 1f)))
+			if (UnityEngine.Time.time > this.fireRateE + this.lastShotE + UnityEngine.Random.Range(0.5f, 1f))
 			{
 				shotHit = new RaycastHit();
 				// Fires only if the first object within 15 units along the line is the player; the

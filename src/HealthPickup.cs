@@ -16,8 +16,7 @@ public class HealthPickup : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider hit)
 	{
-		// This is true exactly when the tag is "Player".
-		if (!(hit.tag != "Player"))
+		if (hit.tag == "Player")
 		{
 			hit.collider.SendMessageUpwards("ApplyHealth", this.health, SendMessageOptions.DontRequireReceiver);
 			gameObject.SetActive(false);
@@ -25,7 +24,7 @@ public class HealthPickup : MonoBehaviour
 			this.gameObject.transform.position = new Vector3(0, 0, -500);
 		}
 		
-		if (!(hit.tag != "Car"))
+		if (hit.tag == "Car")
 		{
 			this.gameObject.SetActive(false);
 			this.gameObject.transform.position = new Vector3(0, 0, -500);

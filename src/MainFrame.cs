@@ -118,7 +118,7 @@ public class MainFrame : MonoBehaviour
 	{
 		// The interlace overlay climbs 0.2 units per second and snaps back to 0 after passing
 		// 0.48. That gives one cycle of about 2.4 s.
-		if (!(interlace.transform.position.y <= 0.48f))
+		if (interlace.transform.position.y > 0.48f)
 		{
 			Vector3 resetPosition = interlace.transform.position;
 			resetPosition.y = 0f;
