@@ -246,11 +246,11 @@ public class BikeAndroid : MonoBehaviour
 		}
 		yield break;
 	}
-	public virtual IEnumerator OnCollisionEnter (Collision hitss)
+	public virtual IEnumerator OnCollisionEnter (Collision hit)
 	{
 		if (System.Object.Equals(Controllable, true) && !carhit2)
 		{
-			ContactPoint contact = hitss.contacts [0];
+			ContactPoint contact = hit.contacts [0];
 			Instantiate(sparks, contact.point, transform.rotation);
 			carhit2 = true;
 			yield return new WaitForSeconds(0.02F);

@@ -13,20 +13,20 @@ public class Carmove : MonoBehaviour {
 		}
 
 		public virtual void  LateUpdate (){
-			var hit0 = new RaycastHit();
-			var hit1 = new RaycastHit();
+			var hitAhead = new RaycastHit();
+			var hitBehind = new RaycastHit();
 			// A car within 15 units ahead snaps this one to speedMax.
-			if (Physics.Raycast (transform.position, Vector3.forward, out hit0, 15))
+			if (Physics.Raycast (transform.position, Vector3.forward, out hitAhead, 15))
 			{
-				if (hit0.collider.CompareTag ("Car"))
+				if (hitAhead.collider.CompareTag ("Car"))
 					rigidbody.velocity = new Vector3(0, 0, speedMax);
-				if (hit0.collider.CompareTag ("Health"))
+				if (hitAhead.collider.CompareTag ("Health"))
 					rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, rigidbody.velocity*1 , 0.1f * Time.deltaTime);
 				
 		}
-			if (Physics.Raycast (transform.position, Vector3.back, out hit1, 15))
+			if (Physics.Raycast (transform.position, Vector3.back, out hitBehind, 15))
 			{
-				if (hit1.collider.CompareTag ("Health"))
+				if (hitBehind.collider.CompareTag ("Health"))
 					rigidbody.velocity = Vector3.Lerp(rigidbody.velocity, rigidbody.velocity*-1 , 0.1f * Time.deltaTime);	
 			}
 			else{

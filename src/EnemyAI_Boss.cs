@@ -273,9 +273,9 @@ public class EnemyAI_Boss : MonoBehaviour {
 			// scored keeps the death sound and the 50-point award from repeating while it is true.
 			if (scored == false){
 			DeadSFX.Play();
-			GameObject Score = GameObject.Find("_Bike");
+			GameObject bike = GameObject.Find("_Bike");
 			// DontRequireReceiver keeps this from erroring when nothing handles Score.
-			Score.SendMessageUpwards("Score",50,SendMessageOptions.DontRequireReceiver);
+			bike.SendMessageUpwards("Score",50,SendMessageOptions.DontRequireReceiver);
 			scored = true;
 			}
 		yield return new WaitForSeconds(3);

@@ -47,96 +47,96 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 		 
 		// The x is taken before any movement this frame, so the lean checks below can tell which
 		// way the bomb moved sideways.
-		var p1 = transform.position.x;
+		var startX = transform.position.x;
 
 		if (transform.position.z < 3) {
-			var H = Mathf.Lerp(transform.position.z, +3, 5 * Time.deltaTime);                
+			var newZ = Mathf.Lerp(transform.position.z, +3, 5 * Time.deltaTime);                
 			
-			var G = transform.position ; G.z = H; transform.position = G;
+			var position = transform.position ; position.z = newZ; transform.position = position;
 			
 		}
 		
 		if (transform.position.z > 50) {
-			var hc = Mathf.Lerp(transform.position.z, +50, 10 * Time.deltaTime);                
+			var newZ = Mathf.Lerp(transform.position.z, +50, 10 * Time.deltaTime);                
 			
-			var gc = transform.position ; gc.z = hc; transform.position = gc;
+			var position = transform.position ; position.z = newZ; transform.position = position;
 			
 		}
 		
 		
 		if (transform.position.x > -1) {   
-			var h = Mathf.Lerp(transform.position.x, -1, 10 * Time.deltaTime);                
+			var newX = Mathf.Lerp(transform.position.x, -1, 10 * Time.deltaTime);                
 			
-			var g = transform.position ; g.x = h; transform.position = g;
+			var position = transform.position ; position.x = newX; transform.position = position;
 			
 		}
 		if (transform.position.x < -11.4)
 		{
-			var h2 = Mathf.Lerp(transform.position.x, -11.4f, 10 * Time.deltaTime);                
+			var newX = Mathf.Lerp(transform.position.x, -11.4f, 10 * Time.deltaTime);                
 			
-			var h3 = transform.position ; h3.x = h2; transform.position = h3;
+			var position = transform.position ; position.x = newX; transform.position = position;
 			
 		}
 		if (transform.position.y > 0.8f)
 		{
-			var h3d = Mathf.Lerp(transform.position.y, 0.8f, 10 * Time.deltaTime);                
+			var newY = Mathf.Lerp(transform.position.y, 0.8f, 10 * Time.deltaTime);                
 			
-			var h3f= transform.position ; h3f.y = h3d; transform.position = h3f;
+			var position= transform.position ; position.y = newY; transform.position = position;
 			
 		}
 		
 		
 		// This needs an object tagged "Player" in the scene; it is looked up again every frame.
-		Transform t= GameObject.FindWithTag("Player").transform;
+		Transform player = GameObject.FindWithTag("Player").transform;
 		// isCreated becomes true once the explosion has run, so a detonated bomb stops chasing and
 		// leaning.
 		if(!isCreated){
-			var h7 = Mathf.Lerp(transform.position.z, t.transform.position.z,smooth * Time.deltaTime * 1);                
+			var followZ = Mathf.Lerp(transform.position.z, player.position.z,smooth * Time.deltaTime * 1);                
 			
-			var h8 = transform.position ; h8.z = h7; transform.position = h8;			
+			var followPosition = transform.position ; followPosition.z = followZ; transform.position = followPosition;			
 			
 			
 			// Both tests compare absolute coordinates, not signed offsets. The bomb closes in on
 			// the player only while the x gap is under 6 and the z gap is at least 6.
-			if ( Mathf.Abs(t.transform.position.x)  - Mathf.Abs(transform.position.x) < 6 
-			    && Mathf.Abs(t.transform.position.z)  - Mathf.Abs(transform.position.z) >= 6
+			if ( Mathf.Abs(player.position.x)  - Mathf.Abs(transform.position.x) < 6 
+			    && Mathf.Abs(player.position.z)  - Mathf.Abs(transform.position.z) >= 6
 			    ) {
-				transform.position = Vector3.Lerp(transform.position, t.transform.position, smooth*Time.deltaTime*1);
+				transform.position = Vector3.Lerp(transform.position, player.position, smooth*Time.deltaTime*1);
 				
 				// The body leans toward its sideways motion, at +20 degrees for moving right and
 				// -20 for moving left, reached gradually through LerpAngle.
-				if (transform.position.x > p1)
+				if (transform.position.x > startX)
 				{
 					ROTT.rotation = Quaternion.Euler(0, 0, 20);
-					var xh = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 2 * Time.deltaTime);                
+					var leanZ = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 2 * Time.deltaTime);                
 					
-					var rx = Lean.eulerAngles ; rx.z = xh; Lean.eulerAngles = rx;
+					var leanAngles = Lean.eulerAngles ; leanAngles.z = leanZ; Lean.eulerAngles = leanAngles;
 					
 					
 				}
-				if (transform.position.x < p1)
+				if (transform.position.x < startX)
 				{
 					ROTT.rotation = Quaternion.Euler(0, 0, -20);
 					
-					var xh = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 2 * Time.deltaTime);                
+					var leanZ = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 2 * Time.deltaTime);                
 					
-					var rx = Lean.eulerAngles ; rx.z = xh; Lean.eulerAngles = rx;
+					var leanAngles = Lean.eulerAngles ; leanAngles.z = leanZ; Lean.eulerAngles = leanAngles;
 					
 					
 				}
 			}
 			
 			// When the x gap drops under 0.7, the lean returns to 0 at four times the usual rate.
-			if ( Mathf.Abs(t.transform.position.x)  - Mathf.Abs(transform.position.x) < 0.7f) {
-				var h0 = Mathf.Lerp(transform.position.x, t.transform.position.x- transform.position.x,smooth * Time.deltaTime *.5f);                
+			if ( Mathf.Abs(player.position.x)  - Mathf.Abs(transform.position.x) < 0.7f) {
+				var newX = Mathf.Lerp(transform.position.x, player.position.x- transform.position.x,smooth * Time.deltaTime *.5f);                
 				
-				var h1 = transform.position ; h1.x = h0; transform.position = h1;				
+				var position = transform.position ; position.x = newX; transform.position = position;				
 				
 				ROTT.rotation = Quaternion.Euler(0, 0, 0);
 				
-				var xh = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 8 * Time.deltaTime);                
+				var leanZ = Mathf.LerpAngle (Lean.eulerAngles.z, ROTT.eulerAngles.z , 8 * Time.deltaTime);                
 				
-				var rx = Lean.eulerAngles ; rx.z = xh; Lean.eulerAngles = rx;
+				var leanAngles = Lean.eulerAngles ; leanAngles.z = leanZ; Lean.eulerAngles = leanAngles;
 				
 			}
 			
@@ -153,9 +153,9 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 		
 		// After detonation the bomb drifts back along z while the explosion animation plays.
 		if( dead){
-			var h7 = Mathf.Lerp(transform.position.z, transform.position.z - 10,5 * Time.deltaTime);                
+			var sinkZ = Mathf.Lerp(transform.position.z, transform.position.z - 10,5 * Time.deltaTime);                
 			
-			var h8 = transform.position ; h8.z = h7; transform.position = h8;		
+			var position = transform.position ; position.z = sinkZ; transform.position = position;		
 		}
 	}
 
@@ -294,8 +294,8 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 	{
 		// The rider earns 4 points only for a bomb that went off without touching the player.
 		if (playerhit == false) {
-			GameObject Score = GameObject.Find("_Bike");	
-			Score.SendMessageUpwards("Score",4, SendMessageOptions.DontRequireReceiver);	//dodamo tocke
+			GameObject bike = GameObject.Find("_Bike");	
+			bike.SendMessageUpwards("Score",4, SendMessageOptions.DontRequireReceiver);	//dodamo tocke
 		}
 
 		dead = true;

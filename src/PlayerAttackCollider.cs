@@ -95,11 +95,11 @@ public class PlayerAttackCollider : MonoBehaviour
 		return;
 		}
 		
-		Vector3 directionn = Vector3.Normalize( FireTarget.transform.position - GunPoint.transform.position );
+		Vector3 direction = Vector3.Normalize( FireTarget.transform.position - GunPoint.transform.position );
 	
 		Transform clone = (Transform)Instantiate( bullet, GunPoint.transform.position, GunPoint.transform.rotation);
 		// Bullet speed is fixed at 20 units/s toward FireTarget whatever the distances.
-		clone.rigidbody.velocity = directionn *20;
+		clone.rigidbody.velocity = direction *20;
 		ShootSFX.Play();
 	
 		lastShot2 = Time.time;

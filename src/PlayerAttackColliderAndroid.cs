@@ -49,18 +49,18 @@ public class PlayerAttackColliderAndroid : MonoBehaviour
     {
 		//-ANDROID TOUCH CONTROL-\\
 		if(System.Object.Equals(BikeAndroid.Controllable, true)) {
-			foreach ( Touch tt in  Input.touches) {
+			foreach ( Touch touch in  Input.touches) {
 				if (InputModeSelA == 1) {
 					LeftPad.enabled = true;
 					RightPad.enabled = true;
 					LAttackButton.enabled = false;
 					RAttackButton.enabled = false;
 					// nextFire stops several touches in one frame from each starting a swing.
-					if ( LeftPad.guiTexture.HitTest( tt.position ) && Time.time > nextFire ) {
+					if ( LeftPad.guiTexture.HitTest( touch.position ) && Time.time > nextFire ) {
 						nextFire = Time.time + fireRate;
 						StartCoroutine( AttackL() );
 					}
-					if ( RightPad.guiTexture.HitTest( tt.position )  && Time.time > nextFire ) {
+					if ( RightPad.guiTexture.HitTest( touch.position )  && Time.time > nextFire ) {
 						nextFire = Time.time + fireRate;
 						StartCoroutine( AttackR() ); 
 					}	
@@ -71,11 +71,11 @@ public class PlayerAttackColliderAndroid : MonoBehaviour
 					RightPad.enabled = false;
 					LAttackButton.enabled = true;
 					RAttackButton.enabled = true;
-					if ( LAttackButton.HitTest( tt.position ) && Time.time > nextFire ) {
+					if ( LAttackButton.HitTest( touch.position ) && Time.time > nextFire ) {
 						nextFire = Time.time + fireRate;
 						StartCoroutine( AttackL() ); 
 				}
-					if ( RAttackButton.HitTest( tt.position )  && Time.time > nextFire ) {
+					if ( RAttackButton.HitTest( touch.position )  && Time.time > nextFire ) {
 						nextFire = Time.time + fireRate;
 						StartCoroutine( AttackR() ); 
 					}	
