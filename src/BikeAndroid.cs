@@ -200,7 +200,6 @@ public class BikeAndroid : MonoBehaviour
 		StunFX.SetActive(false);
 		PControllable = true;
 		IsStunned = 0;
-		yield break;
 	}
 	public virtual void Score (int AddScore)
 	{
@@ -212,7 +211,6 @@ public class BikeAndroid : MonoBehaviour
 		yield return new WaitForSeconds(4);
 		ShieldOnFX.SetActive(false);
 		ShieldOn = false;
-		yield break;
 	}
 	/// <summary>
 	/// carhit lets a car deal damage at most once every 0.5 s. At 5 damage per hit, 500 health
@@ -227,7 +225,6 @@ public class BikeAndroid : MonoBehaviour
 			yield return new WaitForSeconds(0.5F);
 			carhit = false;
 		}
-		yield break;
 	}
 	/// <summary>
 	/// carhit2 is shared with OnCollisionEnter, so sparks spawn at most once every 0.02 s from
@@ -244,7 +241,6 @@ public class BikeAndroid : MonoBehaviour
 			yield return new WaitForSeconds(0.02F);
 			carhit2 = false;
 		}
-		yield break;
 	}
 	public virtual IEnumerator OnCollisionEnter (Collision hit)
 	{
@@ -256,7 +252,6 @@ public class BikeAndroid : MonoBehaviour
 			yield return new WaitForSeconds(0.02F);
 			carhit2 = false;
 		}
-		yield break;
 	}
 	/// <summary>
 	/// The HUD and menu logic run every frame in LateUpdate, after the physics and damage changes
@@ -501,9 +496,6 @@ public class BikeAndroid : MonoBehaviour
 			HurtOverlay.renderer.material.color = InverseColor;
 			HurtOverlay.SetActive(false);
 		}
-
-		
-		yield break;
 	}
 	public virtual IEnumerator ShakeCamera ()
 	{
@@ -513,7 +505,6 @@ public class BikeAndroid : MonoBehaviour
 		yield return new WaitForSeconds(0.3F);
 		Camera.main.GetComponent<CamShake>().enabled = false;
 		}
-		yield break;
 	}
 	/// <summary>
 	/// Health has no upper cap. The effect spawns 2 units ahead of the bike in z.
@@ -541,14 +532,10 @@ public class BikeAndroid : MonoBehaviour
 		Controllable = false;
 		Time.timeScale = 0;
 		Lean.gameObject.SetActive(false);
-		yield break;
-
 	}
 	public virtual IEnumerator Yield ()
 	{
 		yield return new WaitForSeconds(0.5F);
-		yield break;
-
 	}
 	public virtual void Main ()
 	{

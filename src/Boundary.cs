@@ -13,6 +13,5 @@ public class Boundary
         // Both corners default to zero until they are set.
         this.min = Vector2.zero;
         this.max = Vector2.zero;
-        return;
     }
 }

@@ -321,6 +321,5 @@ public class EnemyAI_TimeBomb : MonoBehaviour
 
 	public virtual void Main()
 	{
-		return;
 	}
 }

@@ -28,8 +28,6 @@ public class FPSCounter : MonoBehaviour
         {
             this.timeleft = this.updateInterval;
         }
-
-        return;
     }
 
     public virtual void LateUpdate()
@@ -42,18 +40,15 @@ public class FPSCounter : MonoBehaviour
         // After each interval the average is shown, and then the counters start over.
         if (this.timeleft <= 0.0)
         {
-            this.guiText.text = string.Empty + (this.accum / this.frames).ToString("f2");
+            this.guiText.text = (this.accum / this.frames).ToString("f2");
             this.timeleft = this.updateInterval;
             this.accum = 0f;
             this.frames = 0;
         }
-
-        return;
     }
 
     public virtual void Main()
     {
-        return;
     }
 
 }

@@ -11,7 +11,6 @@ public class HealthPickup : MonoBehaviour
 	public HealthPickup()
 	{
 		this.health = 10;
-		return;
 	}
 	
 	public virtual void OnTriggerEnter(Collider hit)
@@ -29,8 +28,6 @@ public class HealthPickup : MonoBehaviour
 			this.gameObject.SetActive(false);
 			this.gameObject.transform.position = new Vector3(0, 0, -500);
 		}
-		
-		return;
 	}
 	
 	public virtual void LateUpdate()
@@ -70,6 +67,5 @@ public class HealthPickup : MonoBehaviour
 	
 	public virtual void Main()
 	{
-		return;
 	}
 }

@@ -8,10 +8,6 @@ public class Hud_Positioning : MonoBehaviour
 	public GUITexture t2;
 	public GUITexture t3;
 	
-	public Hud_Positioning()
-	{
-		return;
-	}
 	
 	public virtual void LateUpdate()
 	{
@@ -37,11 +33,9 @@ public class Hud_Positioning : MonoBehaviour
 		inset = this.t3.pixelInset;
 		inset.y = Screen.height - 70;
 		this.t3.pixelInset = inset;
-		return;
 	}
 	
 	public virtual void Main()
 	{
-		return;
 	}
 }

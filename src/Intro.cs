@@ -5,10 +5,6 @@ using UnityEngine;
 [Serializable]
 public class Intro : MonoBehaviour
 {
-    public Intro()
-    {
-        return;
-    }
 
     public virtual IEnumerator Start()
     {
@@ -29,7 +25,6 @@ public class Intro : MonoBehaviour
     }
     public virtual void Main()
     {
-        return;
     }
 
 }
