@@ -19,8 +19,7 @@ public static class Calibrate
 	public static float pitchOffset ;
 
 	/// <summary>
-	/// Stores the z sign, which picks the atan2 branch for every later reading. 57.29578 converts
-	/// radians to degrees.
+	/// Stores the z sign, which picks the atan2 branch for every later reading.
 	/// </summary>
 	public static void AccelerometerLandscape () 
 	{
@@ -29,9 +28,9 @@ public static class Calibrate
 		// The two branches mirror the angle so that the sign stays the same whichever way the
 		// screen faces.
 		if (calibrationZ > 0)
-			pitchOffset = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * 57.29578f;
+			pitchOffset = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * Mathf.Rad2Deg;
 		else
-			pitchOffset = Mathf.Atan2(Input.acceleration.y, -Input.acceleration.z) * 57.29578f;
+			pitchOffset = Mathf.Atan2(Input.acceleration.y, -Input.acceleration.z) * Mathf.Rad2Deg;
 
 	}
 
@@ -43,18 +42,18 @@ public static class Calibrate
 		calibrationZ = Input.acceleration.z;
 		
 		if (calibrationZ > 0)
-			pitchOffset = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z) * 57.29578f;
+			pitchOffset = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z) * Mathf.Rad2Deg;
 		else
-			pitchOffset = Mathf.Atan2(Input.acceleration.x, -Input.acceleration.z) * 57.29578f;
+			pitchOffset = Mathf.Atan2(Input.acceleration.x, -Input.acceleration.z) * Mathf.Rad2Deg;
 		
 	}
 
 	public static float AccelerometerCurrentPitchLandscape () 
 	{
 		if (calibrationZ > 0)
-			currentPitch = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * 57.29578f;
+			currentPitch = -Mathf.Atan2(Input.acceleration.y, Input.acceleration.z) * Mathf.Rad2Deg;
 		else
-			currentPitch = Mathf.Atan2(Input.acceleration.y, -Input.acceleration.z) * 57.29578f;
+			currentPitch = Mathf.Atan2(Input.acceleration.y, -Input.acceleration.z) * Mathf.Rad2Deg;
 		
 		return currentPitch;
 	}
@@ -62,9 +61,9 @@ public static class Calibrate
 	public static float AccelerometerCurrentPitchPortrait () 
 	{
 		if (calibrationZ > 0)
-			currentPitch = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z) * 57.29578f;
+			currentPitch = -Mathf.Atan2(Input.acceleration.x, Input.acceleration.z) * Mathf.Rad2Deg;
 		else
-			currentPitch = Mathf.Atan2(Input.acceleration.x, -Input.acceleration.z) * 57.29578f;
+			currentPitch = Mathf.Atan2(Input.acceleration.x, -Input.acceleration.z) * Mathf.Rad2Deg;
 		
 		return currentPitch;
 	}

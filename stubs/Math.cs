@@ -203,6 +203,7 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
+		public const float Rad2Deg = 57.29578f;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
