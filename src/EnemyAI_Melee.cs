@@ -78,7 +78,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			// Runs every frame while health is at or below zero, so Death is started again each
 			// frame until the object is deactivated; scored keeps the points from being awarded
 			// more than once.
-			this.StartCoroutine_Auto(this.Death());
+			this.StartCoroutine(this.Death());
 		}
 		else
 		{
@@ -119,18 +119,12 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 				position.y = newY;
 				this.transform.position = position;
 			}
-			RaycastHit carAhead;
-			carAhead = new RaycastHit();
-			RaycastHit carRight;
-			carRight = new RaycastHit();
-			RaycastHit carLeft;
-			carLeft = new RaycastHit();
-			RaycastHit enemyRight;
-			enemyRight = new RaycastHit();
-			RaycastHit enemyLeft;
-			enemyLeft = new RaycastHit();
-			RaycastHit enemyAhead;
-			enemyAhead = new RaycastHit();
+			RaycastHit carAhead = new RaycastHit();
+			RaycastHit carRight = new RaycastHit();
+			RaycastHit carLeft = new RaycastHit();
+			RaycastHit enemyRight = new RaycastHit();
+			RaycastHit enemyLeft = new RaycastHit();
+			RaycastHit enemyAhead = new RaycastHit();
 			// Forward ray up to 8 units; only colliders tagged "Car" trigger avoidance.
 			if (UnityEngine.Physics.Raycast(this.transform.position, UnityEngine.Vector3.forward, out carAhead, 8) && carAhead.collider.CompareTag("Car"))
 			{
@@ -225,14 +219,12 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			// when nothing was hit.
 			if (UnityEngine.Time.time > this.fireRateE + this.lastShotE)
 			{
-				RaycastHit hitRight;
-				hitRight = new RaycastHit();
+				RaycastHit hitRight = new RaycastHit();
 				// Thin sphere cast, 0.9 units to each side; both sides are checked, so one
 				// cooldown window can hit left and right.
 				if (UnityEngine.Physics.SphereCast(this.transform.position, 0.01f, UnityEngine.Vector3.right, out hitRight, 0.9f) && hitRight.collider.CompareTag("Player"))
 				{
-					UnityEngine.Vector3 pushRight;
-					pushRight = hitRight.transform.position - this.transform.position;
+					UnityEngine.Vector3 pushRight = hitRight.transform.position - this.transform.position;
 					// Two 2000-unit forces: one pushes the player away from the enemy, the other
 					// backward along -z. Needs a Rigidbody on the hit object.
 					hitRight.rigidbody.AddForceAtPosition(pushRight.normalized * 2000, hitRight.point);
@@ -243,12 +235,10 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 					hitRight.collider.SendMessageUpwards("ApplyDamage", this.damage, UnityEngine.SendMessageOptions.DontRequireReceiver);
 					UnityEngine.Object.Instantiate(this.sparks, hitRight.point, this.transform.rotation);
 				}
-				RaycastHit hitLeft;
-				hitLeft = new RaycastHit();
+				RaycastHit hitLeft = new RaycastHit();
 				if (UnityEngine.Physics.SphereCast(this.transform.position, 0.01f, UnityEngine.Vector3.left, out hitLeft, 0.9f) && hitLeft.collider.CompareTag("Player"))
 				{
-					UnityEngine.Vector3 pushLeft;
-					pushLeft = hitLeft.transform.position - this.transform.position;
+					UnityEngine.Vector3 pushLeft = hitLeft.transform.position - this.transform.position;
 					hitLeft.rigidbody.AddForceAtPosition(pushLeft.normalized * 2000, hitLeft.point);
 					hitLeft.rigidbody.AddForceAtPosition(new UnityEngine.Vector3(0, 0, -1) * 2000, hitLeft.point);
 					this.swordL.Play("sword_attack");
@@ -336,8 +326,7 @@ public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 			UnityEngine.ContactPoint contact;
 			// Assumes at least one contact point.
 			contact = hitS.contacts[0];
-			UnityEngine.Vector3 direction;
-			direction = hitS.transform.position - this.transform.position;
+			UnityEngine.Vector3 direction = hitS.transform.position - this.transform.position;
 			UnityEngine.Vector3 newpos;
 			// Target is twice the offset on the far side of the other collider; the 0.1 *
 			// deltaTime rate makes each frame's push tiny.

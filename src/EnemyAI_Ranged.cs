@@ -68,12 +68,11 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 	{
 		if (this.enemyHealth <= 0)
 		{
-			this.StartCoroutine_Auto(this.Death());
+			this.StartCoroutine(this.Death());
 		}
 		else
 		{
-			UnityEngine.Transform player;
-			player = UnityEngine.GameObject.FindWithTag("Player").transform;
+			UnityEngine.Transform player = UnityEngine.GameObject.FindWithTag("Player").transform;
 			UnityEngine.Quaternion aim;
 			RaycastHit shotHit;
 			UnityEngine.GameObject shot;
@@ -132,8 +131,7 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 				// cooldown resets either way.
 				if (UnityEngine.Physics.Raycast(this.GunPoint.transform.position, UnityEngine.Vector3.Normalize(player.position - this.GunPoint.transform.position), out shotHit, 15) && shotHit.collider.CompareTag("Player"))
 				{
-					UnityEngine.Vector3 shotDirection;
-					shotDirection = UnityEngine.Vector3.Normalize(player.position - this.GunPoint.transform.position);
+					UnityEngine.Vector3 shotDirection = UnityEngine.Vector3.Normalize(player.position - this.GunPoint.transform.position);
 					shot = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.bullet, this.GunPoint.transform.position, this.GunPoint.transform.rotation);
 					// Bullet speed is 20 units per second, and the prefab needs a Rigidbody.
 					shot.rigidbody.velocity = shotDirection * 20;
@@ -202,8 +200,7 @@ public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 		// Only limits sparks to one per 0.02 seconds; unlike melee, there is no pushback.
 		if (!this.carhit)
 		{
-			UnityEngine.ContactPoint contact;
-			contact = hitS.contacts[0];
+			UnityEngine.ContactPoint contact = hitS.contacts[0];
 			UnityEngine.Object.Instantiate(this.sparks2, contact.point, this.transform.rotation);
 			this.carhit = true;
 			yield return new UnityEngine.WaitForSeconds(0.02f);

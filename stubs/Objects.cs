@@ -234,7 +234,6 @@ namespace UnityEngine
 
 		/// <summary>Runs to the first yield at once; nothing runs on an inactive object.</summary>
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
-		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 		/// <summary>Starts the named method as a coroutine that StopCoroutine can stop by that name.</summary>
 		public Coroutine StartCoroutine (string method) { return Engine.StartCoroutine (this, method); }
 		public void StopCoroutine (string method) { Engine.StopCoroutine (this, method); }
