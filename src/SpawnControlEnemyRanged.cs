@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Pools numberOfRangedEnemy copies of one prefab and shows one free copy at a random spawn point

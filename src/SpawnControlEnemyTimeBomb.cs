@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Same pooling as the ranged spawner, for time-bomb enemies; the spawner toggles on and off with

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Keeps five pools, one per car prefab, each numberOfOnComingCars long; unlike the other spawners

@@ -1,5 +1,5 @@
 // Stand-ins for outside code that src/ calls and no registry serves: the script runtime's helpers
-// (Boo.Lang.Runtime, UnityScript.Lang), the glitch image effect, the ad service and the leaderboard
+// (Boo.Lang.Runtime), the glitch image effect, the ad service and the leaderboard
 // service. Plain replacements: nothing is drawn, no ad or network service is reached.
 using System;
 
@@ -16,12 +16,6 @@ namespace Boo.Lang.Runtime
 			return Equals (a, b);
 		}
 	}
-}
-
-namespace UnityScript.Lang
-{
-	/// <summary>Only here so that the scripts' using lines resolve; nothing in it is called.</summary>
-	internal static class Namespace { }
 }
 
 /// <summary>The camera's glitch image effect: a renderer, so it only keeps its intensity.</summary>
