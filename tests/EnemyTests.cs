@@ -1,5 +1,5 @@
-// Jobs 15-19: shots, melee, ranged and time-bomb enemies, the boss. The game scene is loaded but
-// not started, so no traffic gets in the way.
+// Shots, melee, ranged and time-bomb enemies, the boss. The game scene is loaded but not started,
+// so no traffic gets in the way.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 6-8 and 10-14: game start, timeline, steering, hits, game over, pause, attacks.
+// Game start, timeline, steering, hits, game over, pause, attacks.
 using System.Linq;
 using UnityEngine;
 using Xunit;

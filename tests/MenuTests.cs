@@ -1,5 +1,4 @@
-// Jobs 1-5 and 9: intro, menu boot and navigation, the intro setting and Run, the loaders, tilt
-// calibration.
+// Intro, menu boot and navigation, the intro setting and Run, the loaders, tilt calibration.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 20-25: spawner pools, pickups, traffic, the scrolling world, camera and helpers, the banner.
+// Spawner pools, pickups, traffic, the scrolling world, camera and helpers, the banner.
 using System.Linq;
 using UnityEngine;
 using Xunit;
