@@ -4,17 +4,13 @@ using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using Random =UnityEngine.Random;
-#pragma warning disable 108
-#pragma warning disable 219
-#pragma warning disable 414
-
 
 /// <summary>
 /// Melee enemy: stays inside a lane box, steers away from cars and other enemies, follows the
 /// player in z, leans toward its sideways motion and strikes when the player is within reach on
 /// either side.
 /// </summary>
-[System.Serializable()]
+[System.Serializable]
 public class EnemyAI_Melee : UnityEngine.MonoBehaviour
 {
 

@@ -4,16 +4,12 @@ using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityEngine;
 using Random =UnityEngine.Random;
-#pragma warning disable 108
-#pragma warning disable 219
-#pragma warning disable 414
-
 
 /// <summary>
 /// Ranged enemy: follows the player's z slowly, aims a gun and shoots when it can see the player.
 /// Runs in LateUpdate, after other scripts have moved.
 /// </summary>
-[System.Serializable()]
+[System.Serializable]
 public class EnemyAI_Ranged : UnityEngine.MonoBehaviour
 {
 
